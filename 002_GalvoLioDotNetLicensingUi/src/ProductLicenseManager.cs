@@ -39,7 +39,7 @@ namespace GalvoLio.DotNet.Licensing.Ui
 
         /// <summary>
         /// Fixed file name in the executable's directory. If that file exists, the license scope is
-        /// Runtime.
+        /// Application.
         /// </summary>
         private string ApplicationLicensePath { get { return Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "License.lic"); } }
 
@@ -68,7 +68,7 @@ namespace GalvoLio.DotNet.Licensing.Ui
                 }
 
                 this.License = license;
-                this.LicenseScope = ProductLicenseScope.Runtime;
+                this.LicenseScope = ProductLicenseScope.Application;
             }
             else
             {

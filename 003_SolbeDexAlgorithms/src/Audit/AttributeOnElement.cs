@@ -39,7 +39,7 @@ namespace SolbeDex.Algorithms.Audit
             try
             {
                 MakeNewProtocolEntry();
-                Protocol?.Report(new ProtocolEntry { Level = ProtocolLevel.INFORMATION
+                Protocol?.Report(new ProtocolEntry { Level = ProtocolLevel.Information
                     , Message = string.Format(Properties.Resources.StartWithoutElementType
                     , Configuration.Name.ToString()) });
 

@@ -156,7 +156,7 @@ namespace SolbeDex.Algorithms.Audit
                             Algorithm.ProtocolData[ProtocolIndex].Messages.Add(new HTMLgenerator.MessageEntry() { Success = false, Message = ProtocolMessage });
 
                             // Marks the failing element at the configured error level.
-                            MakeOBVATO(ErrorLevel);
+                            MakeSTP(ErrorLevel);
                             Result = false;
                         }
                     }
@@ -189,7 +189,7 @@ namespace SolbeDex.Algorithms.Audit
             if (ElementType == "Text") OIXData.ElementType = "TE";
             if (ElementType == "Object") OIXData.ElementType = "OO";
 
-            Protocol?.Report(new ProtocolEntry() { Level = ProtocolLevel.Info, Message = string.Format(Properties.Resources.StartWithElementType, Configuration.Name.ToString(), OIXData.ElementType) });
+            Protocol?.Report(new ProtocolEntry() { Level = ProtocolLevel.Information, Message = string.Format(Properties.Resources.StartWithElementType, Configuration.Name.ToString(), OIXData.ElementType) });
 
             // Styles are trimmed, so "A, B" gives "A" and "B".
             string[] Styles = Configuration.XPathSelectElement("Parameters/ElementStyles").Value.Split(',');

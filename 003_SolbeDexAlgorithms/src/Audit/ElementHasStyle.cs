@@ -40,7 +40,7 @@ namespace SolbeDex.Algorithms.Audit
                 if (elementType.Value == "Line") elementTypeValue = "LI";
                 if (elementType.Value == "Object") elementTypeValue = "OO";
 
-                Protocol?.Report(new ProtocolEntry() { Level = ProtocolLevel.Info, Message = string.Format(Properties.Resources.StartWithElementType, Configuration.Name.ToString(), elementType.Value) });
+                Protocol?.Report(new ProtocolEntry() { Level = ProtocolLevel.Information, Message = string.Format(Properties.Resources.StartWithElementType, Configuration.Name.ToString(), elementType.Value) });
 
                 string[] styles = Configuration.XPathSelectElement("Parameters/ElementStyles").Value.Split(',');
                 List<string> styleValues = new List<string>();
@@ -113,7 +113,7 @@ namespace SolbeDex.Algorithms.Audit
                         if (elementTypeValue == "LI") lineErrorCount += 1;
                         if (elementTypeValue == "OO") objectErrorCount += 1;
                         Algorithm.ProtocolData[ProtocolIndex].Messages.Add(new HTMLgenerator.MessageEntry() { Success = false, Message = ProtocolMessage });
-                        MakeOBVATO(ErrorLevel);
+                        MakeSTP(ErrorLevel);
                     }
                 }
                 Algorithm.ProtocolData[ProtocolIndex].CheckedElements = prüfungsZähler;

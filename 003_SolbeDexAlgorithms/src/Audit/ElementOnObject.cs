@@ -1,6 +1,5 @@
 using GalvoLio.DotNet.Common;
 using SolbeDex.Grafbat;
-using SolbeDex.Grafbat.XLinq;
 using SolbeDex.HTMLgenerator;
 using System;
 using System.Collections.Generic;

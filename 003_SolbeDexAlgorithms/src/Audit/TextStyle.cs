@@ -54,7 +54,7 @@ namespace SolbeDex.Algorithms.Audit
                 List<string> foundTEs = new List<string>() { };
 
                 MakeNewProtocolEntry();
-                Protocol?.Report(new ProtocolEntry { Level = ProtocolLevel.INFORMATION
+                Protocol?.Report(new ProtocolEntry { Level = ProtocolLevel.Information
                     , Message = string.Format(Properties.Resources.StartWithoutElementType
                     , Configuration.Name.ToString()) });
 

@@ -50,7 +50,7 @@ namespace SolbeDex.Algorithms.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 10.509.009	bbAggregatedObjectLength	ACK	Ende der Prüfung der bbAggregatedObjectLength, Anzahl Fehler: {0}	.
+        ///   Looks up a localized string similar to 10.509.009	bbAggregatedObjectLength	ACK	Ende der Prüfung der bbAggregatedObjectLength	.
         /// </summary>
         internal static string AggregatedObjectLengthEnd {
             get {
@@ -68,7 +68,7 @@ namespace SolbeDex.Algorithms.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prüfe in Zeile {0}, Element Type: {1}, bbAggregatedObjectLength.	.
+        ///   Looks up a localized string similar to Prüfe bbAggregatedObjectLength.	.
         /// </summary>
         internal static string AggregatedObjectLengthStart {
             get {
@@ -77,7 +77,7 @@ namespace SolbeDex.Algorithms.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 10.509.009	{2} 	ACK	Ende der Prüfung, Anzahl Fehler: {0} .
+        ///   Looks up a localized string similar to 10.509.009	{0}	ACK	Ende der Prüfung, Element Type: {1}	.
         /// </summary>
         internal static string EndWithElementType {
             get {
@@ -86,7 +86,7 @@ namespace SolbeDex.Algorithms.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 10.509.009	{1}	ACK	Ende der Prüfung, Anzahl Fehler: {0}	.
+        ///   Looks up a localized string similar to 10.509.009	{0}	ACK	Ende der Prüfung	.
         /// </summary>
         internal static string EndWithoutElementType {
             get {
@@ -104,7 +104,7 @@ namespace SolbeDex.Algorithms.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 10.509.009	{1}	ERR	{3} in Zeile {0}, {2}	.
+        ///   Looks up a localized string similar to 10.509.009	{0}	ERR	{1} {2}	.
         /// </summary>
         internal static string ErrorsWithoutElementType {
             get {
@@ -176,7 +176,7 @@ namespace SolbeDex.Algorithms.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 10.509.009	{1}	ACK	Start der Prüfung, in Zeile {0}, Element Type: {2}	.
+        ///   Looks up a localized string similar to 10.509.009	{0}	ACK	Start der Prüfung, Element Type: {1}	.
         /// </summary>
         internal static string StartWithElementType {
             get {
@@ -185,7 +185,7 @@ namespace SolbeDex.Algorithms.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 10.509.009	{1}	ACK	Start der Prüfung, in Zeile {0}	.
+        ///   Looks up a localized string similar to 10.509.009	{0}	ACK	Start der Prüfung	.
         /// </summary>
         internal static string StartWithoutElementType {
             get {

@@ -39,7 +39,7 @@ namespace SolbeDex.Algorithms.Statistic
             {
                 //Protokolleintag initiieren
                 MakeNewProtocolEntry();
-                Protocol?.Report(new ProtocolEntry { Level = ProtocolLevel.Info, Message = Properties.Resources.AggregatedObjectLengthStart });
+                Protocol?.Report(new ProtocolEntry { Level = ProtocolLevel.Information, Message = Properties.Resources.AggregatedObjectLengthStart });
 
                 //Lesen der OIX-Antwort-Daten
                 AggregatedObjectLengthOIXData myOIXData = ReadOIXData();

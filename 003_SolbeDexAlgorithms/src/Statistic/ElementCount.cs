@@ -49,7 +49,7 @@ namespace SolbeDex.Algorithms.Statistic
                         GrafbatElementType = "OO";
                         break;
                 }
-                Protocol?.Report(new ProtocolEntry { Level = ProtocolLevel.Info, Message = string.Format(Properties.Resources.StartWithElementType, Configuration.Name.ToString(), ElementType.Value) });
+                Protocol?.Report(new ProtocolEntry { Level = ProtocolLevel.Information, Message = string.Format(Properties.Resources.StartWithElementType, Configuration.Name.ToString(), ElementType.Value) });
 
                 //Lesen der OIX-Antwort-Daten
                 List<string> elementStylesList = ReadOIXData();

@@ -1,0 +1,8 @@
+namespace SolbeDex.HTMLgenerator
+{
+    public enum AlgorithmType
+    {
+        Audit,
+        Statistic
+    }
+}

@@ -1,0 +1,14 @@
+namespace GalvoLio.DotNet.Common
+{
+    /// <summary>
+    /// Weight of a protocol entry.
+    /// </summary>
+    public enum ProtocolLevel
+    {
+        Undefined,
+        Information,
+        Warning,
+        Error,
+        User
+    }
+}

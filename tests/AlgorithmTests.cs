@@ -1,0 +1,314 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
+using GalvoLio.DotNet.Common;
+using SolbeDex.Algorithms;
+using SolbeDex.Algorithms.Audit;
+using SolbeDex.Algorithms.Helper;
+using SolbeDex.Algorithms.Statistic;
+using SolbeDex.Grafbat;
+using SolbeDex.HTMLgenerator;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs each algorithm over the example's Grafbat file with its element of the example's
+    /// configuration, as SolbeDexExample does.
+    /// </summary>
+    public class AlgorithmTests
+    {
+        private readonly List<ProtocolEntry> protocol = new List<ProtocolEntry>();
+        private Algorithm algorithm;
+
+        public AlgorithmTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            Algorithm.ProtocolData.Clear();
+            Algorithm.STPCommands.Clear();
+        }
+
+        private class Recorder : IProgress<ProtocolEntry>
+        {
+            private readonly List<ProtocolEntry> entries;
+
+            public Recorder(List<ProtocolEntry> entries)
+            {
+                this.entries = entries;
+            }
+
+            public void Report(ProtocolEntry value)
+            {
+                this.entries.Add(value);
+            }
+        }
+
+        private static XElement Configuration(string algorithmName)
+        {
+            return XDocument.Load("Beispiel.oix").Descendants(algorithmName).Single();
+        }
+
+        private CarriedOutAlgorithm Run(string algorithmName)
+        {
+            XElement configuration = Configuration(algorithmName);
+            Document document = GrafbatFile.Load("Beispiel.out");
+            Recorder recorder = new Recorder(this.protocol);
+            Type type = typeof(Algorithm).Assembly.GetTypes().Single(t => t.Name == algorithmName);
+            this.algorithm = type == typeof(AggregatedObjectLength)
+                ? new AggregatedObjectLength(configuration, document, recorder, 100)
+                : (Algorithm)Activator.CreateInstance(type, configuration, document, recorder);
+            this.algorithm.Run();
+            return Algorithm.ProtocolData.Single();
+        }
+
+        private static bool[] Successes(CarriedOutAlgorithm result)
+        {
+            return result.Messages.Select(m => m.Success).ToArray();
+        }
+
+        private static string Stp(string searchKey, string message)
+        {
+            return "CmdKeySearch \"ID=" + searchKey + "\" RET CmdShowTxt \"F: " + message + "\" RET";
+        }
+
+        [Fact]
+        public void AttributeOnElement_ReportsStartErrorAndEnd()
+        {
+            CarriedOutAlgorithm result = this.Run("AttributeOnElement");
+
+            Assert.Equal(new[] { true, false, false, true }, Successes(result));
+            Assert.Equal(2UL, this.algorithm.MyErrorCounter);
+            Assert.Equal(new[] { Stp("1000002", "PK2 hat keine gültige Höhe."), Stp("1000003", "PK3 hat keine gültige Höhe.") }, Algorithm.STPCommands);
+            Assert.Equal(new[]
+            {
+                "Information: 10.509.009\tAttributeOnElement\tACK\tStart der Prüfung\t",
+                "Error: 10.509.009\tAttributeOnElement\tERR\t2 Fehler\t",
+                "Information: 10.509.009\tAttributeOnElement\tACK\tEnde der Prüfung\t",
+            }, this.protocol.Select(e => e.Level + ": " + e.Message));
+        }
+
+        [Fact]
+        public void AttributeOnElementExists_WarnsOnPointWithoutAttributes()
+        {
+            CarriedOutAlgorithm result = this.Run("AttributeOnElementExists");
+
+            Assert.Equal(4, result.CheckedElements);
+            Assert.Equal(new[] { false }, Successes(result));
+            Assert.Equal(Category.Warning, result.ErrorLevel);
+            Assert.Equal(new[] { "CmdKeySearch \"ID=1000003\" RET CmdShowTxt \"W: PK3 hat keine Sachdaten.\" RET" }, Algorithm.STPCommands);
+            Assert.Equal(ProtocolLevel.Warning, this.protocol[1].Level);
+        }
+
+        [Fact]
+        public void CoordinateInRange_FailsPointOutsideTheBox()
+        {
+            CarriedOutAlgorithm result = this.Run("CoordinateInRange");
+
+            Assert.Equal(5, result.CheckedElements);
+            Assert.Equal(Enumerable.Repeat(true, 10).Concat(new[] { false }), Successes(result));
+            Assert.Equal(new[] { Stp("100000B", "PK11 liegt außerhalb des Gebiets.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void ElementHasStyle_FailsLineOfOtherStyle()
+        {
+            CarriedOutAlgorithm result = this.Run("ElementHasStyle");
+
+            Assert.Equal(new[] { true, true, true, true, false, true, true, true, true, true }, Successes(result));
+            Assert.Equal(1UL, this.algorithm.MyErrorCounter);
+            Assert.Equal(new[] { Stp("2000005", "Linienart Zaun ist nicht erlaubt.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void ElementOnObject_FailsObjectWithoutMandatoryPoint()
+        {
+            CarriedOutAlgorithm result = this.Run("ElementOnObject");
+
+            Assert.Equal(new[] { "OO10 ist vollständig.", "OO11 ist unvollständig." }, result.Messages.Select(m => m.Message));
+            Assert.Equal(new[] { true, false }, Successes(result));
+            Assert.Equal(new[] { Stp("A00000B", "OO11 ist unvollständig.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void LabelCountOnElementInRange_FailsPointsWithoutLabel()
+        {
+            CarriedOutAlgorithm result = this.Run("LabelCountOnElementInRange");
+
+            Assert.Equal(new[] { true, false, false, false }, Successes(result));
+            Assert.Equal(3UL, this.algorithm.MyErrorCounter);
+            Assert.Equal(Stp("1000002", "PK2 ist nicht genau einmal beschriftet."), Algorithm.STPCommands[0]);
+        }
+
+        [Fact]
+        public void LineCountOnPointInRange_FailsPointsWithForeignLine()
+        {
+            CarriedOutAlgorithm result = this.Run("LineCountOnPointInRange");
+
+            Assert.Equal(new[] { false, true, false, true }, Successes(result));
+            Assert.Equal(new[] { Stp("1000001", "An PK1 enden nicht genau zwei Grenzen."), Stp("1000003", "An PK3 enden nicht genau zwei Grenzen.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void LineHasMinLength_FailsShortLine()
+        {
+            CarriedOutAlgorithm result = this.Run("LineHasMinLength");
+
+            Assert.Equal(new[] { true, true, true, true, false, true }, Successes(result));
+            Assert.Equal(new[] { Stp("2000006", "LI6 ist zu kurz.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void ObjectIsPolygon_FailsOpenObject()
+        {
+            CarriedOutAlgorithm result = this.Run("ObjectIsPolygon");
+
+            Assert.Equal(new[] { true, false }, Successes(result));
+            Assert.Equal(new[] { Stp("A00000B", "OO11 ist nicht geschlossen.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void ObjectIsPolyline_FailsPathWithoutEndPointStyle()
+        {
+            CarriedOutAlgorithm result = this.Run("ObjectIsPolyline");
+
+            Assert.Equal(new[] { true, false }, Successes(result));
+            Assert.Equal(new[] { Stp("A000015", "OO21 ist kein Linienzug zwischen Endpunkten.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void ObjectReferencesElement_FailsUnreferencedLine()
+        {
+            CarriedOutAlgorithm result = this.Run("ObjectReferencesElement");
+
+            Assert.Equal(new[] { true, true, true, true, true, false }, Successes(result));
+            Assert.Equal(new[] { Stp("200000A", "LI10 gehört zu keinem Objekt.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void PointOnLine_FailsEachEndPointOfOtherStyle()
+        {
+            CarriedOutAlgorithm result = this.Run("PointOnLine");
+
+            Assert.Equal(Enumerable.Repeat(true, 8).Concat(Enumerable.Repeat(false, 4)), Successes(result));
+            Assert.Equal(4UL, this.algorithm.MyErrorCounter);
+            Assert.Equal(Stp("2000006", "LI6 (Grenze): PK5 ist ein BP, kein Grenzpunkt."), Algorithm.STPCommands[0]);
+        }
+
+        [Fact]
+        public void TableOnElement_FailsPointWithoutMandatoryTable()
+        {
+            CarriedOutAlgorithm result = this.Run("TableOnElement");
+
+            Assert.Equal(new[] { true, true, false, true }, Successes(result));
+            Assert.Equal(new[] { Stp("1000003", "PK3 fehlt die Tabelle WL.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void TextIsLabel_FailsTextWithoutReference()
+        {
+            CarriedOutAlgorithm result = this.Run("TextIsLabel");
+
+            Assert.Equal(new[] { true, false }, Successes(result));
+            Assert.Equal(new[] { Stp("3000015", "TE21 beschriftet kein Element.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void ElementCount_CountsElementsOfTheStyles()
+        {
+            CarriedOutAlgorithm result = this.Run("ElementCount");
+
+            Assert.Equal(AlgorithmType.Statistic, result.Identifier);
+            Assert.Equal("4 Elemente vom Typ PK", result.Messages.Single().Message);
+            Assert.Empty(Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void AggregatedObjectLength_SumsLinesOfObjectsAboveTheLength()
+        {
+            CarriedOutAlgorithm result = this.Run("AggregatedObjectLength");
+
+            Assert.Equal(2, result.CheckedElements);
+            Assert.Equal("1 Flurstücke mit zusammen 40,01 m Grenzlänge", result.Messages.Single().Message);
+        }
+
+        [Fact]
+        public void MakeSTP_BuildsSearchKeyFromPrefixAndHexNumber()
+        {
+            Algorithm algorithm = new TextIsLabel(Configuration("TextIsLabel"), null, null) { ProtocolMessage = "Meldung" };
+            foreach (string signification in new[] { "PK1", "LI255", "TE65537", "OO16777216", "XY10" })
+            {
+                algorithm.Signification = signification;
+                algorithm.MakeSTP(Category.Error);
+            }
+            algorithm.MakeSTP(Category.Warning);
+
+            Assert.Equal(new[]
+            {
+                "CmdKeySearch \"ID=1000001\" RET CmdShowTxt \"F: Meldung\" RET",
+                "CmdKeySearch \"ID=20000FF\" RET CmdShowTxt \"F: Meldung\" RET",
+                "CmdKeySearch \"ID=3010001\" RET CmdShowTxt \"F: Meldung\" RET",
+                "CmdKeySearch \"ID=A1000000\" RET CmdShowTxt \"F: Meldung\" RET",
+                "CmdKeySearch \"ID=00000A\" RET CmdShowTxt \"F: Meldung\" RET",
+                "CmdKeySearch \"ID=00000A\" RET CmdShowTxt \"W: Meldung\" RET",
+            }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void NameAndErrorLevel_FallBackToUnbenanntAndError()
+        {
+            Assert.Equal("Unbenannt", new TextIsLabel(new XElement("TextIsLabel"), null, null).Name);
+            Assert.Equal("Unbenannt", new TextIsLabel(new XElement("TextIsLabel", new XAttribute("Name", "")), null, null).Name);
+            Assert.Equal("Punkte", new TextIsLabel(new XElement("TextIsLabel", new XAttribute("Name", "Punkte")), null, null).Name);
+
+            Assert.Equal(Category.Error, new TextIsLabel(new XElement("TextIsLabel"), null, null).ErrorLevel);
+            Assert.Equal(Category.Error, new TextIsLabel(new XElement("TextIsLabel", new XAttribute("ErrorLevel", "warning")), null, null).ErrorLevel);
+            Assert.Equal(Category.Warning, new TextIsLabel(new XElement("TextIsLabel", new XAttribute("ErrorLevel", "Warning")), null, null).ErrorLevel);
+        }
+
+        [Fact]
+        public void ETRS89_ReducesDistancesToTheMeanPlane()
+        {
+            // On the central meridian (easting 500 km) only the scale 0.9996 applies; the height
+            // stretches the distance by (R + h) / R.
+            Assert.Equal(1000 / 0.9996, ETRS89.GetLocalDistance2D(6378000, 1000, 500, 0), 6);
+            Assert.Equal(1000 / 0.9996 * 1.0001, ETRS89.GetLocalDistance2D(6378000, 1000, 500, 637.8), 6);
+            // 100 km off the meridian the scale grows by 100² / (2 · 6378²).
+            Assert.Equal(1000 / (0.9996 * (1 + 10000 / (2 * 6378.0 * 6378.0))), ETRS89.GetLocalDistance2D(6378000, 1000, 600, 0), 6);
+
+            // Equal heights keep the plane distance; a height difference adds in quadrature.
+            Assert.Equal(1000, ETRS89.GetLocalDistance3D(1000, 6378000, 0, 0, 0), 3);
+            Assert.Equal(Math.Sqrt(1000 * 1000 + 100 * 100), ETRS89.GetLocalDistance3D(1000, 6378000, 50, 0, 100), 3);
+        }
+
+        [Fact]
+        public void Graph_TellsCircuitPathAndNeither()
+        {
+            Graph triangle = new Graph(3);
+            triangle.addEdge(0, 1);
+            triangle.addEdge(1, 2);
+            triangle.addEdge(2, 0);
+            Assert.Equal(2, triangle.isEulerian());
+
+            Graph path = new Graph(3);
+            path.addEdge(0, 1);
+            path.addEdge(1, 2);
+            Assert.Equal(1, path.isEulerian());
+
+            Graph split = new Graph(4);
+            split.addEdge(0, 1);
+            split.addEdge(2, 3);
+            Assert.Equal(0, split.isEulerian());
+
+            Graph star = new Graph(4);
+            star.addEdge(0, 1);
+            star.addEdge(0, 2);
+            star.addEdge(0, 3);
+            Assert.Equal(0, star.isEulerian());
+        }
+    }
+}
