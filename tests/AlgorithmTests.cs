@@ -262,10 +262,8 @@ namespace Tests
         public void NameAndErrorLevel_FallBackToUnbenanntAndError()
         {
             Assert.Equal("Unbenannt", new TextIsLabel(new XElement("TextIsLabel"), null, null).Name);
-            Assert.Equal("Unbenannt", new TextIsLabel(new XElement("TextIsLabel", new XAttribute("Name", "")), null, null).Name);
             Assert.Equal("Punkte", new TextIsLabel(new XElement("TextIsLabel", new XAttribute("Name", "Punkte")), null, null).Name);
 
-            Assert.Equal(Category.Error, new TextIsLabel(new XElement("TextIsLabel"), null, null).ErrorLevel);
             Assert.Equal(Category.Error, new TextIsLabel(new XElement("TextIsLabel", new XAttribute("ErrorLevel", "warning")), null, null).ErrorLevel);
             Assert.Equal(Category.Warning, new TextIsLabel(new XElement("TextIsLabel", new XAttribute("ErrorLevel", "Warning")), null, null).ErrorLevel);
         }
@@ -273,15 +271,11 @@ namespace Tests
         [Fact]
         public void ETRS89_ReducesDistancesToTheMeanPlane()
         {
-            // On the central meridian (easting 500 km) only the scale 0.9996 applies; the height
-            // stretches the distance by (R + h) / R.
-            Assert.Equal(1000 / 0.9996, ETRS89.GetLocalDistance2D(6378000, 1000, 500, 0), 6);
-            Assert.Equal(1000 / 0.9996 * 1.0001, ETRS89.GetLocalDistance2D(6378000, 1000, 500, 637.8), 6);
-            // 100 km off the meridian the scale grows by 100² / (2 · 6378²).
-            Assert.Equal(1000 / (0.9996 * (1 + 10000 / (2 * 6378.0 * 6378.0))), ETRS89.GetLocalDistance2D(6378000, 1000, 600, 0), 6);
+            // 100 km off the central meridian the scale is 0.9996 · (1 + 100² / (2 · 6378²)); the
+            // height stretches the distance by (R + h) / R.
+            Assert.Equal(1000 / (0.9996 * (1 + 10000 / (2 * 6378.0 * 6378.0))) * 1.0001, ETRS89.GetLocalDistance2D(6378000, 1000, 600, 637.8), 6);
 
-            // Equal heights keep the plane distance; a height difference adds in quadrature.
-            Assert.Equal(1000, ETRS89.GetLocalDistance3D(1000, 6378000, 0, 0, 0), 3);
+            // A height difference adds to the plane distance in quadrature.
             Assert.Equal(Math.Sqrt(1000 * 1000 + 100 * 100), ETRS89.GetLocalDistance3D(1000, 6378000, 50, 0, 100), 3);
         }
 

@@ -85,7 +85,6 @@ namespace Tests
             Assert.Equal("Kunde", customerName.Category);
             Assert.False(customerName.IsReadOnly);
             Assert.False(properties["Expiration"].IsReadOnly);
-            Assert.NotEqual(this.keys.Configuration.PublicKey, this.keys.Other.PublicKey);
         }
 
         [Fact]

@@ -19,7 +19,6 @@ namespace GalvoLio.DotNet.Common
         }
     }
 
-    [AttributeUsage(AttributeTargets.All)]
     public class LocaleDisplayNameAttribute : DisplayNameAttribute
     {
         private readonly Type resourceType;
@@ -36,7 +35,6 @@ namespace GalvoLio.DotNet.Common
         }
     }
 
-    [AttributeUsage(AttributeTargets.All)]
     public class LocaleCategoryAttribute : CategoryAttribute
     {
         private readonly Type resourceType;
@@ -53,7 +51,6 @@ namespace GalvoLio.DotNet.Common
         }
     }
 
-    [AttributeUsage(AttributeTargets.All)]
     public class LocaleDescriptionAttribute : DescriptionAttribute
     {
         private readonly Type resourceType;
