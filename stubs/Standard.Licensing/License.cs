@@ -161,7 +161,6 @@ namespace Standard.Licensing
         {
             using (RSACryptoServiceProvider rsa = KeyPair.DecryptPrivateKey(privateKey, passPhrase))
             {
-                xml.Element("Signature")?.Remove();
                 byte[] signature = rsa.SignData(SignedBytes(xml), "SHA256");
                 xml.Add(new XElement("Signature", Convert.ToBase64String(signature)));
             }
