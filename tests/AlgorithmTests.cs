@@ -48,17 +48,34 @@ namespace Tests
             }
         }
 
-        private static XElement Configuration(string algorithmName)
+        /// <summary>
+        /// The algorithm's element of the example's configuration, with the given pairs of
+        /// parameter name and value set.
+        /// </summary>
+        private static XElement Configuration(string algorithmName, params string[] parameterValues)
         {
-            return XDocument.Load("Beispiel.oix").Descendants(algorithmName).Single();
+            XElement configuration = XDocument.Load("Beispiel.oix").Descendants(algorithmName).Single();
+            for (int i = 0; i < parameterValues.Length; i += 2)
+            {
+                configuration.Element("Parameters").Element(parameterValues[i]).Value = parameterValues[i + 1];
+            }
+            return configuration;
         }
 
         private CarriedOutAlgorithm Run(string algorithmName)
         {
-            XElement configuration = Configuration(algorithmName);
-            Document document = GrafbatFile.Load("Beispiel.out");
+            return this.Run(Configuration(algorithmName), GrafbatFile.Load("Beispiel.out"));
+        }
+
+        private CarriedOutAlgorithm Run(XElement configuration, params string[] grafbatLines)
+        {
+            return this.Run(configuration, GrafbatFile.Parse(string.Join("\r\n", grafbatLines) + "\r\n"));
+        }
+
+        private CarriedOutAlgorithm Run(XElement configuration, Document document)
+        {
             Recorder recorder = new Recorder(this.protocol);
-            Type type = typeof(Algorithm).Assembly.GetTypes().Single(t => t.Name == algorithmName);
+            Type type = typeof(Algorithm).Assembly.GetTypes().Single(t => t.Name == configuration.Name.LocalName);
             this.algorithm = type == typeof(AggregatedObjectLength)
                 ? new AggregatedObjectLength(configuration, document, recorder, 100)
                 : (Algorithm)Activator.CreateInstance(type, configuration, document, recorder);
@@ -92,6 +109,19 @@ namespace Tests
             }, this.protocol.Select(e => e.Level + ": " + e.Message));
         }
 
+        [Theory]
+        [InlineData("AttributeOnElement", "ElementStyles", "GP, BP")]
+        [InlineData("AttributeOnElementExists", "ElementStyles", "GP, BP")]
+        [InlineData("ObjectIsPolygon", "ObjectStyles", "Flur, Strasse")]
+        [InlineData("ObjectIsPolyline", "ObjectStyles", "Strasse, Flur")]
+        public void CheckedElements_CountsTheElementsOfEveryStyle(string algorithmName, string parameter, string styles)
+        {
+            CarriedOutAlgorithm result = this.Run(Configuration(algorithmName, parameter, styles),
+                "PK1: 1,GP,0,0,0", "PK2: 2,BP,0,0,0", "OO1: A,Flur", "OO2: B,Strasse");
+
+            Assert.Equal(2, result.CheckedElements);
+        }
+
         [Fact]
         public void AttributeOnElementExists_WarnsOnPointWithoutAttributes()
         {
@@ -110,7 +140,7 @@ namespace Tests
             CarriedOutAlgorithm result = this.Run("CoordinateInRange");
 
             Assert.Equal(5, result.CheckedElements);
-            Assert.Equal(Enumerable.Repeat(true, 10).Concat(new[] { false }), Successes(result));
+            Assert.Equal(new[] { true, true, true, true, false }, Successes(result));
             Assert.Equal(new[] { Stp("100000B", "PK11 liegt außerhalb des Gebiets.") }, Algorithm.STPCommands);
         }
 
@@ -163,6 +193,17 @@ namespace Tests
         }
 
         [Fact]
+        public void LineHasMinLength_ChecksOnlyListedLinesAndFailsLineToPointWithoutCoordinates()
+        {
+            CarriedOutAlgorithm result = this.Run(Configuration("LineHasMinLength"),
+                "PK1: 1,GP,10,0,0", "PK2: 2,GP,15,0,0", "PK3: 3,GP",
+                "LI7: ,PK=1,Grenze", "LI8: PK=1,PK=2,Zaun", "LI9: PK=1,PK=3,Grenze");
+
+            Assert.Equal(new[] { "LI9 ist zu kurz." }, result.Messages.Select(m => m.Message));
+            Assert.Equal(new[] { false }, Successes(result));
+        }
+
+        [Fact]
         public void ObjectIsPolygon_FailsOpenObject()
         {
             CarriedOutAlgorithm result = this.Run("ObjectIsPolygon");
@@ -181,12 +222,47 @@ namespace Tests
         }
 
         [Fact]
+        public void ObjectIsPolyline_FailsPathWithLineOfOtherStyleAfterRequiredLine()
+        {
+            CarriedOutAlgorithm result = this.Run(Configuration("ObjectIsPolyline"),
+                "PK1: 1,EP,0,0,0", "PK2: 2,EP,10,0,0", "PK3: 3,BP,20,0,0",
+                "LI1: PK=1,PK=2,Weg", "LI2: PK=2,PK=3,Zaun",
+                "OO1: A,Strasse", "  OR1: LI=1,1", "  OR1: LI=2,1");
+
+            Assert.Equal(new[] { false }, Successes(result));
+        }
+
+        [Theory]
+        [InlineData("ObjectIsPolygon", "Flur", "Grenze", "2")]
+        [InlineData("ObjectIsPolyline", "Strasse", "Weg", "1")]
+        public void ObjectReferenceWithoutNumber_ContinuesThePreviousObject(string algorithmName, string objectStyle, string lineStyle, string linkType)
+        {
+            CarriedOutAlgorithm result = this.Run(Configuration(algorithmName),
+                "PK1: 1,EP,0,0,0", "PK2: 2,EP,10,0,0", "PK3: 3,EP,0,10,0",
+                "LI1: PK=1,PK=2," + lineStyle, "LI2: PK=2,PK=3," + lineStyle, "LI3: PK=3,PK=1," + lineStyle,
+                "OO5: A," + objectStyle, "  OR5: LI=1," + linkType, "  OR: LI=2," + linkType, "  OR: LI=3," + linkType);
+
+            Assert.Equal(new[] { true }, Successes(result));
+        }
+
+        [Fact]
         public void ObjectReferencesElement_FailsUnreferencedLine()
         {
             CarriedOutAlgorithm result = this.Run("ObjectReferencesElement");
 
             Assert.Equal(new[] { true, true, true, true, true, false }, Successes(result));
             Assert.Equal(new[] { Stp("200000A", "LI10 gehört zu keinem Objekt.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void ObjectReferencesElement_GivesEachPointOneVerdictWhenNoObjectReferencesPoints()
+        {
+            CarriedOutAlgorithm result = this.Run(Configuration("ObjectReferencesElement", "ElementType", "Point", "ElementStyles", "GP"),
+                "PK1: 1,GP,0,0,0", "PK2: 2,GP,10,0,0", "PK3: 3,GP,20,0,0",
+                "LI1: PK=1,PK=2,Grenze", "OO1: A,Flur", "  OR1: LI=1,2");
+
+            Assert.Equal(new[] { true, true, false }, Successes(result));
+            Assert.Equal(new[] { Stp("1000003", "PK3 gehört zu keinem Objekt.") }, Algorithm.STPCommands);
         }
 
         [Fact]
@@ -200,12 +276,33 @@ namespace Tests
         }
 
         [Fact]
+        public void PointOnLine_StartLineNamesTheCheckWhateverTheAttributeOrder()
+        {
+            XElement configuration = Configuration("PointOnLine");
+            configuration.ReplaceAttributes(new XAttribute("ErrorLevel", "Warning"), new XAttribute("Name", "Grenzpunkte"));
+
+            this.Run(configuration, "PK1: 1,GP,0,0,0");
+
+            Assert.Contains("\"Grenzpunkte\"", this.protocol[0].Message);
+        }
+
+        [Fact]
         public void TableOnElement_FailsPointWithoutMandatoryTable()
         {
             CarriedOutAlgorithm result = this.Run("TableOnElement");
 
             Assert.Equal(new[] { true, true, false, true }, Successes(result));
             Assert.Equal(new[] { Stp("1000003", "PK3 fehlt die Tabelle WL.") }, Algorithm.STPCommands);
+        }
+
+        [Fact]
+        public void TableOnElement_RemovesEveryAllowedTable()
+        {
+            CarriedOutAlgorithm result = this.Run(Configuration("TableOnElement", "Mandatory", "FLZ", "Optional", "NUTZ"),
+                "FTable: NUTZ,1,E,Art:N", "FTable: FLZ,2,E,Art:N",
+                "PK1: 1,GP,0,0,0", "  FInfo: NUTZ,1,Art:1", "  FInfo: FLZ,2,Art:1", "  FInfo: FLZ,3,Art:2");
+
+            Assert.Equal(new[] { true }, Successes(result));
         }
 
         [Fact]
@@ -234,6 +331,16 @@ namespace Tests
 
             Assert.Equal(2, result.CheckedElements);
             Assert.Equal("1 Flurstücke mit zusammen 40,01 m Grenzlänge", result.Messages.Single().Message);
+        }
+
+        [Fact]
+        public void AggregatedObjectLength_DropsObjectWithMissingLine()
+        {
+            CarriedOutAlgorithm result = this.Run(Configuration("AggregatedObjectLength"),
+                "PK1: 1,GP,0,0,0", "PK2: 2,GP,30,0,0", "LI1: PK=1,PK=2,Grenze",
+                "OO1: A,Flur", "  OR1: LI=1,2", "  OR1: LI=5,2");
+
+            Assert.Equal("0 Flurstücke mit zusammen 0 m Grenzlänge", result.Messages.Single().Message);
         }
 
         [Fact]

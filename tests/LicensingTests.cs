@@ -126,6 +126,20 @@ namespace Tests
         }
 
         [Fact]
+        public void License_WithBlankCustomerName_SavedAndLoaded_Validates()
+        {
+            ProductLicenseConfiguration configuration = this.Configuration();
+            configuration.CustomerName = " ";
+            string path = Path.GetTempFileName();
+            ProductLicense.NewLicense(configuration).SaveFile(path);
+
+            ProductLicense license = ProductLicense.LoadFile(path);
+
+            Assert.True(license.Validate(configuration.PublicKey, Assemblies));
+            Assert.Equal(" ", license.CustomerName);
+        }
+
+        [Fact]
         public void License_FailsWithOtherPublicKeyOrChangedXml()
         {
             ProductLicense license = ProductLicense.NewLicense(this.Configuration());

@@ -23,7 +23,8 @@ namespace LicenseManagerExample
     {
         /// <summary>
         /// Prüft die Lizenz des Beispiels gegen den öffentlichen Schlüssel der angegebenen
-        /// Lizenzkonfiguration und zeigt sie an; mit "renew" wird sie vorher ersetzt.
+        /// Lizenzkonfiguration und zeigt sie an; mit "renew" wird eine Lizenz aus den
+        /// Benutzereinstellungen vorher ersetzt, eine License.lic neben dem Programm nicht.
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -49,7 +50,7 @@ namespace LicenseManagerExample
             if (!manager.InitializeLicense())
                 return 1;
 
-            if (args.Length > 1 && args[1] == "renew")
+            if (args.Length > 1 && args[1] == "renew" && manager.LicenseScope == ProductLicenseScope.User)
                 manager.RenewLicense();
 
             manager.ShowProductLicenseInfo();

@@ -67,11 +67,12 @@ namespace Standard.Licensing
         }
 
         /// <summary>
-        /// Reads the XML that ToString gives; the signature is checked only by Validate.
+        /// Reads the XML that ToString gives, whitespace included, so that it is exactly what was
+        /// signed; the signature is checked only by Validate.
         /// </summary>
         public static License Load(string xmlString)
         {
-            XElement xml = XElement.Parse(xmlString);
+            XElement xml = XElement.Parse(xmlString, LoadOptions.PreserveWhitespace);
             if (xml.Name != "License")
                 throw new FormatException("Keine Lizenz.");
             return new License(xml);
@@ -169,7 +170,7 @@ namespace Standard.Licensing
 
         public override string ToString()
         {
-            return this.xml.ToString();
+            return this.xml.ToString(SaveOptions.DisableFormatting);
         }
     }
 

@@ -59,7 +59,7 @@ namespace SolbeDex.Algorithms.Audit
 
                     if (myElements.Count > 0)
                     {
-                        Algorithm.ProtocolData[ProtocolIndex].CheckedElements = myElements.Count;
+                        Algorithm.ProtocolData[ProtocolIndex].CheckedElements += myElements.Count;
 
                         foreach (ElementOfAttributeOnElement myElement in myElements)
                         {

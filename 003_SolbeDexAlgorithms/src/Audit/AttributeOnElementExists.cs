@@ -48,7 +48,7 @@ namespace SolbeDex.Algorithms.Audit
                 // read data from OIX config
                 AttributeOnElementExistsOIXData myOIXData = ReadOIXData();
                 // read data from Grafbat document
-                Protocol?.Report(new ProtocolEntry() { Level = ProtocolLevel.Undefined, Message = String.Format(Resources.StartWithElementType, Configuration.Name.ToString(), myOIXData.ElementType) });
+                Protocol?.Report(new ProtocolEntry() { Level = ProtocolLevel.Information, Message = String.Format(Resources.StartWithElementType, Configuration.Name.ToString(), myOIXData.ElementType) });
                 // Each style is searched separately, so an element that matches two listed styles
                 // is checked twice.
                 foreach (string requiredStyle in myOIXData.RequiredStylesList)
@@ -57,7 +57,7 @@ namespace SolbeDex.Algorithms.Audit
                     if (myElements.Count > 0)
                     {
                         // number of compared objects
-                        ProtocolData[ProtocolIndex].CheckedElements = myElements.Count;
+                        ProtocolData[ProtocolIndex].CheckedElements += myElements.Count;
                         foreach (var element in myElements)
                         {
                             string elementNumberToCheck = element.ElementNumber.ToString();

@@ -53,9 +53,8 @@ namespace SolbeDex.Algorithms.Audit
 
                 Grafbat.Command[] Elements = GrafbatDocument.Lines.OfType<Grafbat.Command>().Where(c => c.Name == myOIXData.ElementType).ToArray();
 
-                // The outer loop runs over styles, so each element is logged once per configured
-                // style. An element whose style differs from the current one keeps Result false
-                // and is logged as passing.
+                // The outer loop runs over styles; only the elements of the current style are
+                // checked and logged.
                 foreach (string style in myOIXData.ElementStyles)
                 {
                     foreach (Grafbat.Command command in Elements)
@@ -66,6 +65,7 @@ namespace SolbeDex.Algorithms.Audit
                         {
                             Signification = string.Format(command.Name + command.ElementNumber.Internal);
                         }
+                        if (style != command.Attributes.ElementAtOrDefault(1)?.Text) continue;
                         switch (myOIXData.ElementType)
                         {
                             case "PK":

@@ -34,14 +34,16 @@ namespace SolbeDex.Algorithms.Audit
         ///                <TextStyles>1002GC18,1002GC23</TextStyles>
         ///            </Optional>
         ///            <Alternatives>   
-        ///                <PointStyles>1002GC18,1002GC23</PointStyles> <!--Alternative-->
-        ///                <LineStyles>1002GC18,1002GC23</LineStyles>
-        ///                <TextStyles>1002GC18,1002GC23</TextStyles>
-        ///            </Alternatives>
-        ///            <Alternatives>   
-        ///                <PointStyles>1002GC18,1002GC23</PointStyles> <!--Alternative-->
-        ///                <LineStyles>1002GC18,1002GC23</LineStyles>
-        ///                <TextStyles>1002GC18,1002GC23</TextStyles>
+        ///                <Alternative>
+        ///                    <PointStyles>1002GC18,1002GC23</PointStyles> <!--Alternative-->
+        ///                    <LineStyles>1002GC18,1002GC23</LineStyles>
+        ///                    <TextStyles>1002GC18,1002GC23</TextStyles>
+        ///                </Alternative>
+        ///                <Alternative>
+        ///                    <PointStyles>1002GC18,1002GC23</PointStyles> <!--Alternative-->
+        ///                    <LineStyles>1002GC18,1002GC23</LineStyles>
+        ///                    <TextStyles>1002GC18,1002GC23</TextStyles>
+        ///                </Alternative>
         ///            </Alternatives>
         ///        </Parameters>
         ///    </Algorithm>  
@@ -57,7 +59,7 @@ namespace SolbeDex.Algorithms.Audit
             {
                 Protocol?.Report(new GalvoLio.DotNet.Common.ProtocolEntry
                 {
-                    Level = ProtocolLevel.User,
+                    Level = ProtocolLevel.Information,
                     Message = string.Format(Properties.Resources.StartWithoutElementType, Configuration.Name.ToString())
                 });
                 ElementOnObjectOIXData elementObjectOIXData = this.ReadOIXData();

@@ -81,12 +81,11 @@ namespace SolbeDex.Algorithms.Audit
                 if (itemLI.ElementNumber != null && itemLI.ElementNumber.Internal.Length != 0)
                     myLIElementNumber = string.Format(itemLI.Name + itemLI.ElementNumber.Internal);
 
+                myLIElement = "";
                 foreach (var lineStyle in myOIXData.LineStylesList)
                 {
-                    // The last matching style wins only in the sense that any match copies the
-                    // current element number; a line whose style is not listed keeps myLIElement
-                    // from an earlier unmatched iteration only if it was never reset, since the
-                    // reset happens only after a line is added.
+                    // Any matching style copies the current element number; a line whose style is
+                    // not listed keeps myLIElement empty.
                     if (itemLI.Attributes.ElementAtOrDefault(2)?.Text == lineStyle) myLIElement = myLIElementNumber;
                 }
 
@@ -94,7 +93,7 @@ namespace SolbeDex.Algorithms.Audit
                 myLIPNr2 = itemLI.Attributes.ElementAtOrDefault(1)?.Text;
 
                 // A line is kept only when its style matched and both point references are
-                // non-empty; the three fields are cleared only after a line is added.
+                // non-empty.
                 if (myLIElement != "" && myLIPNr1 != "" && myLIPNr2 != "")
                 {
                     outLIs.Add(new LI
@@ -160,12 +159,12 @@ namespace SolbeDex.Algorithms.Audit
                     // attributes must carry that exact prefix form.
                     if (myPKNumberCompare == liItem.PNr1 || myPKNumberCompare == liItem.PNr2)
                     {
-                        if (itemPK.Attributes.ElementAtOrDefault(2)?.Text == "")
+                        if (string.IsNullOrEmpty(itemPK.Attributes.ElementAtOrDefault(2)?.Text))
                             hasFailure = true;
                         else
                             myXpos = Convert.ToDouble(itemPK.Attributes.ElementAtOrDefault(2)?.Text.Replace(".", ","));
 
-                        if (itemPK.Attributes.ElementAtOrDefault(3)?.Text == "")
+                        if (string.IsNullOrEmpty(itemPK.Attributes.ElementAtOrDefault(3)?.Text))
                             hasFailure = true;
                         else
                             myYpos = Convert.ToDouble(itemPK.Attributes.ElementAtOrDefault(3)?.Text.Replace(".", ","));
@@ -178,7 +177,7 @@ namespace SolbeDex.Algorithms.Audit
                                 myZpos = 0;
                                 break;
                             case "3D":
-                                if (itemPK.Attributes.ElementAtOrDefault(4)?.Text == "")
+                                if (string.IsNullOrEmpty(itemPK.Attributes.ElementAtOrDefault(4)?.Text))
                                 {
                                     hasFailure = true;
                                     break;

@@ -67,9 +67,7 @@ namespace SolbeDex.Algorithms.Audit
 
                     if (elementsOfOO.Count > 0)
                     {
-                        // The count is overwritten for each object style, so it reflects only the
-                        // last style that produced objects.
-                        Algorithm.ProtocolData[ProtocolIndex].CheckedElements = elementsOfOO.Count;
+                        Algorithm.ProtocolData[ProtocolIndex].CheckedElements += elementsOfOO.Count;
 
                         foreach (var itemElementsOfOO in elementsOfOO)
                         {
@@ -194,9 +192,8 @@ namespace SolbeDex.Algorithms.Audit
                 .Where(c => c.Name == "OR");
             foreach (var itemOR in myOR)
             {
-                // Unlike the LI and OO readers, this reads ElementNumber without a null check; an
-                // empty number carries the previous OR's number forward.
-                if (itemOR.ElementNumber.Internal.Length != 0)
+                // An OR without a number carries the previous OR's number forward.
+                if (itemOR.ElementNumber != null && itemOR.ElementNumber.Internal.Length != 0)
                     myElementNumber = itemOR.ElementNumber.Internal;
 
                 if (myElementNumber == elementNumberToCheck)

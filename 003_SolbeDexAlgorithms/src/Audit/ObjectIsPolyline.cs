@@ -79,9 +79,7 @@ namespace SolbeDex.Algorithms.Audit
                     elementOfOOIsPolylines = ReadOUTOOData(lineStyle);
                     if (elementOfOOIsPolylines.Count > 0)
                     {
-                        // This is overwritten for each object style that has matches, so it ends
-                        // up holding the count of the last such style, not the total.
-                        Algorithm.ProtocolData[ProtocolIndex].CheckedElements = elementOfOOIsPolylines.Count; //Anzahl der geprüften Elemente
+                        Algorithm.ProtocolData[ProtocolIndex].CheckedElements += elementOfOOIsPolylines.Count; //Anzahl der geprüften Elemente
                         foreach (ElementOfOOIsPolyline elementNumber in elementOfOOIsPolylines)
                         {
                             siteCodeNumber = elementNumber.ElementNumber.ToString();
@@ -268,7 +266,7 @@ namespace SolbeDex.Algorithms.Audit
             // number therefore counts as a continuation of the one before it.
             foreach (Command myOR in GrafbatDocument.Lines.OfType<Command>().Where(c => c.Name == "OR"))
             {
-                if (myOR.ElementNumber.Internal.Length != 0)
+                if (myOR.ElementNumber != null && myOR.ElementNumber.Internal.Length != 0)
                 {
                     or_Number = myOR.ElementNumber.Internal;
                 }
@@ -332,6 +330,7 @@ namespace SolbeDex.Algorithms.Audit
                         string pnrLink2 = myLI.Attributes.ElementAtOrDefault(1)?.Text;
                         pnrLink2 = pnrLink2.Split('=')[1].Trim();
                         string lineStyle = myLI.Attributes.ElementAtOrDefault(2)?.Text;
+                        styleInList = false;
 
                         // An ignored style marks the line as accepted without adding it, so it
                         // neither enters the graph nor resets the list.
@@ -353,8 +352,6 @@ namespace SolbeDex.Algorithms.Audit
                         }
 
                         // A line whose style is neither required nor ignored empties the list.
-                        // styleInList is never set back to false, though, so this only happens
-                        // while no earlier line has matched.
                         if (styleInList == false)
                         {
                             lineList.Clear();

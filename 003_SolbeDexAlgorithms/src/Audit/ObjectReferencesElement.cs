@@ -287,8 +287,8 @@ namespace SolbeDex.Algorithms.Audit
                     }
                 }
 
-                //Falls implizite Referenz(¿en) nicht zugelassen sind, Fehler melden
-                if (!isPointInReferencingList && !myOIXData.ImplicityAllowedValue)
+                //Falls implizite Referenz(¿en) nicht zugelassen sind und es Punktreferenzen gibt, Fehler melden
+                if (!isPointInReferencingList && !myOIXData.ImplicityAllowedValue && objectRefList.Points.Any())
                 {
                     MyErrorCounter++;
                     ProtocolMessage = FailureMessage; 

@@ -30,7 +30,7 @@ namespace SolbeDex.Algorithms.Audit
                 int elementCounter = 0;
                 MakeNewProtocolEntry();//Schreibt den Start des Algos in die Statusleiste
                                        //Schreibt den Start des Algos in das Protokoll:
-                string elementName = "\"" + Configuration.FirstAttribute.Value + "\"";
+                string elementName = "\"" + Name + "\"";
                 Protocol?.Report(new ProtocolEntry { Level = ProtocolLevel.Information, Message = string.Format(Resources.StartWithElementType, Configuration.Name.ToString(), elementName) });
 
                 string[] lineStylesRequired = Configuration.XPathSelectElement("Parameters/LineStyles").Value.Split(',');//auslesen der Strassenart

@@ -254,10 +254,9 @@ namespace SolbeDex.Algorithms.Audit
                     List<string> tmpMandatory = myOIXData.Mandatory.ToList();
                     foreach (string mFinfo in mFinfos)
                     {
-                        for (int i = 0; i < tmpMandatory.Count; i++)
+                        // Stepping backwards, so that RemoveAt skips no entry.
+                        for (int i = tmpMandatory.Count - 1; i >= 0; i--)
                         {
-                            // RemoveAt without stepping back skips the next entry, so of two
-                            // adjacent equal entries only one is removed per pass.
                             if (mFinfo == tmpMandatory[i]) { tmpMandatory.RemoveAt( i ); }
                         }
                     }
@@ -269,7 +268,7 @@ namespace SolbeDex.Algorithms.Audit
                     // allowed on this element.
                     foreach (string mandatory in myOIXData.Mandatory)
                     {
-                        for (int i = 0; i < mFinfos.Count; i++)
+                        for (int i = mFinfos.Count - 1; i >= 0; i--)
                         {
                             if (mandatory == mFinfos[i]) { mFinfos.RemoveAt( i ); }
                         }
@@ -277,7 +276,7 @@ namespace SolbeDex.Algorithms.Audit
 
                     foreach (string optional in myOIXData.Optional)
                     {
-                        for (int i = 0; i < mFinfos.Count; i++)
+                        for (int i = mFinfos.Count - 1; i >= 0; i--)
                         {
                             if (optional == mFinfos[i]) { mFinfos.RemoveAt( i ); } 
                         }

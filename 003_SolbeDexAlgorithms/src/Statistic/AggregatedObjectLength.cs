@@ -190,9 +190,9 @@ namespace SolbeDex.Algorithms.Statistic
             //Liniennummer: Hier wird zwischengespeichert, ob im Kommando relevantLine zufällig ein Linienstil steht, der auch als Wert der OIX-Datei übergeben wurde -> Objektlänge mit 0
             ParallelQuery<string> relevantLineContent = linesContent.AsParallel().Where(c => c.ElementNumber.Internal == relevantLine).Select(c => c.Attributes.ElementAtOrDefault(artIndex)?.Text.Trim());
 
-            // An empty style yields 0, and a zero result makes the caller drop the whole object. A
-            // line that is missing entirely gives null, not "", and is not caught by this check.
-            if (relevantLineContent.ElementAtOrDefault(0) == "")
+            // An empty style, or a line that is missing entirely (null), yields 0, and a zero
+            // result makes the caller drop the whole object.
+            if (string.IsNullOrEmpty(relevantLineContent.ElementAtOrDefault(0)))
             {
                 return 0d;
             }
