@@ -102,7 +102,6 @@ namespace SolbeDex.Algorithms.Audit
                         PNr1 = myLIPNr1.Trim(),
                         PNr2 = myLIPNr2.Trim()
                     });
-                    myLIElement = "";
                     myLIPNr1 = "";
                     myLIPNr2 = "";
                 }
