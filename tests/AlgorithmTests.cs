@@ -109,6 +109,41 @@ namespace Tests
             }, this.protocol.Select(e => e.Level + ": " + e.Message));
         }
 
+        [Fact]
+        public void AttributeOnElement_ChecksReferencedValueOnlyWhereItsRecordExists()
+        {
+            CarriedOutAlgorithm result = this.Run(Configuration("AttributeOnElement"),
+                "FTable: WL,1,E,Hoehe[#HK]", "FTable: HKT,HK,E,Wert[ku]", "FInfo: HKT,13,Wert:5",
+                "PK1: 1,GP,0,0,0", "  FInfo: WL,1,Hoehe:12", "PK2: 2,GP,0,0,0", "  FInfo: WL,2,Hoehe:13");
+
+            Assert.Equal(new[] { "PK2 hat eine gültige Höhe." }, result.Messages.Select(m => m.Message));
+        }
+
+        [Theory]
+        [InlineData("AttributeOnElement")]
+        [InlineData("AttributeOnElementExists")]
+        [InlineData("TableOnElement")]
+        public void ElementChecks_PassOverUnnumberedElementAndEndBlockAtComment(string algorithmName)
+        {
+            CarriedOutAlgorithm result = this.Run(Configuration(algorithmName), "PK: 0,GP,0,0,0", "PK1: 1,GP,0,0,0", "* Kommentar");
+
+            Assert.Equal(new[] { false }, Successes(result));
+        }
+
+        [Theory]
+        [InlineData("CoordinateInRange", 1, "PK11 liegt außerhalb des Gebiets.")]
+        [InlineData("LineHasMinLength", 1, "LI10 ist lang genug.")]
+        [InlineData("AggregatedObjectLength", 0, "1 Flurstücke mit zusammen 40.01 m Grenzlänge")]
+        public void Numbers_AreReadWithDecimalCommaWhateverTheCulture(string algorithmName, int violations, string lastMessage)
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+
+            CarriedOutAlgorithm result = this.Run(algorithmName);
+
+            Assert.Equal(violations, Algorithm.STPCommands.Count);
+            Assert.Equal(lastMessage, result.Messages.Last().Message);
+        }
+
         [Theory]
         [InlineData("AttributeOnElement", "ElementStyles", "GP, BP")]
         [InlineData("AttributeOnElementExists", "ElementStyles", "GP, BP")]
@@ -334,11 +369,11 @@ namespace Tests
         }
 
         [Fact]
-        public void AggregatedObjectLength_DropsObjectWithMissingLine()
+        public void AggregatedObjectLength_DropsObjectWithMissingLineOrPoint()
         {
             CarriedOutAlgorithm result = this.Run(Configuration("AggregatedObjectLength"),
-                "PK1: 1,GP,0,0,0", "PK2: 2,GP,30,0,0", "LI1: PK=1,PK=2,Grenze",
-                "OO1: A,Flur", "  OR1: LI=1,2", "  OR1: LI=5,2");
+                "PK: 0,GP,0,0,0", "PK1: 1,GP,0,0,0", "PK2: 2,GP,30,0,0", "LI1: PK=1,PK=2,Grenze", "LI2: PK=1,PK=9,Grenze",
+                "OO1: A,Flur", "  OR1: LI=1,2", "  OR1: LI=5,2", "OO2: B,Flur", "  OR2: LI=1,2", "  OR2: LI=2,2");
 
             Assert.Equal("0 Flurstücke mit zusammen 0 m Grenzlänge", result.Messages.Single().Message);
         }

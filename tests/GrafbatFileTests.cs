@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using SolbeDex.Grafbat;
+using SolbeDex.Grafbat.Version9.DataTypeDefinitions.Dokumente;
 using Xunit;
 
 namespace Tests
@@ -15,9 +16,11 @@ namespace Tests
                 "Typ: SKI,100\r\n" +
                 "PK12,AB,3: 12,GP,\"4,5\"\r\n" +
                 "  FInfo: WL,1,Hoehe:12\r\n" +
-                "  TX22: Flurstück 10, Gemarkung\r\n");
+                "  TX22: Flurstück 10, Gemarkung\r\n" +
+                "  FInfo: WL,2,\"Bem:a,b\r\nc\"\r\n" +
+                "RA: 20,ab100r.bmp,NODATA,NODATA,l,l,l,l,l,l,l,l,NODATA,61,n\r\n");
 
-            Assert.Equal(5, document.Lines.Length);
+            Assert.Equal(7, document.Lines.Length);
             Assert.Equal(" Kommentar", ((Comment)document.Lines[0]).Text);
 
             Command typ = (Command)document.Lines[1];
@@ -37,6 +40,10 @@ namespace Tests
             TXCommand text = Assert.IsType<TXCommand>(document.Lines[4]);
             Assert.Equal("22", text.ElementNumber.Internal);
             Assert.Equal("Flurstück 10, Gemarkung", text.Attributes.Single().Text);
+
+            // A quoted value broken across two lines is joined and stays one value.
+            Assert.Equal(new[] { "WL", "2", "Bem:a,bc" }, ((Command)document.Lines[5]).Attributes.Select(a => a.Text));
+            Assert.Equal("ab100r.bmp", ((Command)document.Lines[6]).Attributes[(int)RA.Attributes.FName].Text);
         }
 
         [Fact]

@@ -137,12 +137,15 @@ namespace GalvoLio.DotNet.Licensing.Ui
 
             try
             {
-                new ProductLicenseInfoDialog
+                using (var dialog = new ProductLicenseInfoDialog
                 {
                     // The file is loaded before the dialog is shown, so a load error is reported
                     // and no dialog opens.
                     License = ProductLicense.LoadFile(dlg.FileName),
-                }.ShowDialog();
+                })
+                {
+                    dialog.ShowDialog();
+                }
             }
             catch (Exception ex)
             {

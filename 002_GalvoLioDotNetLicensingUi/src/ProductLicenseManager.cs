@@ -178,10 +178,13 @@ namespace GalvoLio.DotNet.Licensing.Ui
 
         public void ShowProductLicenseInfo()
         {
-            new ProductLicenseInfoDialog
+            using (var dialog = new ProductLicenseInfoDialog
             {
                 License = this.License,
-            }.ShowDialog();
+            })
+            {
+                dialog.ShowDialog();
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using GalvoLio.DotNet.Common;
 using SolbeDex.Grafbat;
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 using System.Collections.Generic;
 using SolbeDex.HTMLgenerator;
@@ -23,6 +24,12 @@ namespace SolbeDex.Algorithms
         /// Der Trenner, mit dem die Signification aus den verschiedenen Teilen zusammengesetzt wird
         /// </summary>
         public const char Delimiter = ',';
+
+        /// <summary>
+        /// Zahlen aus Grafbat-Datei und Konfiguration werden mit "," statt "." gelesen, und zwar
+        /// unabhängig von der Kultur des Rechners mit dem Komma als Dezimaltrenner.
+        /// </summary>
+        protected static readonly CultureInfo NumberCulture = CultureInfo.GetCultureInfo("de-DE");
 
         /// <summary>
         /// Die gesamte Konfiguration des Algorithmus, wie sie auch im gesamten Konfigurationsdokument gespeichert ist. 

@@ -36,7 +36,7 @@ namespace SolbeDexExample
                 return 1;
             }
 
-            // The algorithms read "86.602" by turning it into "86,602", so they need the German culture.
+            // The protocol writes numbers such as lengths with the German decimal comma.
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             int ellipsHeight = args.Length > 2 ? int.Parse(args[2]) : 0;
 

@@ -216,7 +216,7 @@ namespace SolbeDex.Algorithms.Audit
             {
                 // Element numbers are compared as strings. The number was produced by
                 // int.ToString, so internal numbers with leading zeros do not match.
-                if (elementNumberToCheck == ((Command)line.line).ElementNumber.Internal)
+                if (elementNumberToCheck == ((Command)line.line).ElementNumber?.Internal)
                 {
                     int index = line.index;
                     // Walks forward line by line. Reaching the end of the document ends the
@@ -231,7 +231,9 @@ namespace SolbeDex.Algorithms.Audit
                             break;
                         }
 
-                        string commandName = ((Command)GrafbatDocument.Lines[index]).Name;
+                        // A line that is not a command, such as a comment, has no name and so
+                        // ends the element's block.
+                        string commandName = (GrafbatDocument.Lines[index] as Command)?.Name;
 
                         bool wrongCommand = false;
 
@@ -397,8 +399,8 @@ namespace SolbeDex.Algorithms.Audit
                                     CheckRequiredAttribute(myOIXData, ref attributeToCheck);
                                 }
                                 // After a reference the value is checked only when the referenced
-                                // FTable supplied a "ku" entry. Either way the search ends at the
-                                // first fitting entry.
+                                // FTable supplied a "ku" entry and an FInfo record holds it. Either
+                                // way the search ends at the first fitting entry.
                                 return;
                             }
                             else
@@ -420,8 +422,8 @@ namespace SolbeDex.Algorithms.Audit
         /// <summary>
         /// Locates the referenced FTable by its second attribute and takes its first attribute as
         /// the record name. It then searches the FInfo records for one with that name and the given
-        /// id, and for an attribute that contains the name of the "ku" entry. It returns false only
-        /// when no "ku" entry exists, even if no FInfo record is found.
+        /// id, and for an attribute that contains the name of the "ku" entry. It returns false when
+        /// no "ku" entry exists or no FInfo record holds it.
         /// </summary>
         private bool GetReferencedFTableFInfo(List<SolbeDex.Grafbat.Command> myFInfos, List<SolbeDex.Grafbat.Command> myFTables
             , ref string attributeToCheck, string ftableReference, ref string dbId, ref string attributesRecordName)
@@ -528,7 +530,7 @@ namespace SolbeDex.Algorithms.Audit
                 }
             }
 
-            return true;
+            return ornamentFound;
         }
 
         /// <summary>

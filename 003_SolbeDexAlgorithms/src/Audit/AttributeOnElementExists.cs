@@ -126,10 +126,11 @@ namespace SolbeDex.Algorithms.Audit
             foreach (var line in GrafbatDocument.Lines.OfType<Command>().Where(c => c.Name == myOIXData.ElementType))
             {
                 #region numbering
-                // A command with an empty internal number keeps the type and number of the
-                // previous numbered command, or an empty type and 0 if none came before.
+                // A command without an element number, or with an empty internal number, keeps the
+                // type and number of the previous numbered command, or an empty type and 0 if none
+                // came before.
                 // Convert.ToInt32 throws on text that is not numeric.
-                if (line.ElementNumber.Internal.Length != 0)
+                if (line.ElementNumber != null && line.ElementNumber.Internal.Length != 0)
                 {
                     elementType = line.Name;
                     number = Convert.ToInt32(line.ElementNumber.Internal);
@@ -190,7 +191,7 @@ namespace SolbeDex.Algorithms.Audit
             {
                 // The internal number is compared as a string, so a leading zero, as in 012 versus
                 // 12 after ToInt32, will not match.
-                if (elementNumberToCheck == ((Command)line.line).ElementNumber.Internal)
+                if (elementNumberToCheck == ((Command)line.line).ElementNumber?.Internal)
                 {
                     //iteration over next lines
                     int index = line.index;
@@ -206,9 +207,9 @@ namespace SolbeDex.Algorithms.Audit
                             existCategoryFound = true;
                             break;
                         }
-                        // The cast throws InvalidCastException if a following line is not a
-                        // Command.
-                        string attributeType = ((Command)GrafbatDocument.Lines[index]).Name;
+                        // A following line that is not a command, such as a comment, has no
+                        // name and so ends the element's attribute block.
+                        string attributeType = (GrafbatDocument.Lines[index] as Command)?.Name;
                         bool rulebreaker = false;
                         switch (elementTypeToCheck)
                         {

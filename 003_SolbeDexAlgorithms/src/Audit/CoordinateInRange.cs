@@ -290,8 +290,8 @@ namespace SolbeDex.Algorithms.Audit
 
             if (minCoordinate != "" && maxCoordinate == "" && !string.IsNullOrEmpty(attributeCoordinate))
             {
-                doubleAttributeCoordinate = Convert.ToDouble(attributeCoordinate.Replace(".", ","));
-                double doubleMinCoordinate = Convert.ToDouble(minCoordinate.Replace(".", ","));
+                doubleAttributeCoordinate = Convert.ToDouble(attributeCoordinate.Replace(".", ","), NumberCulture);
+                double doubleMinCoordinate = Convert.ToDouble(minCoordinate.Replace(".", ","), NumberCulture);
                 // Only a lower bound: min "10.5" and value "9.0" give 9 < 10.5, which is out of
                 // range.
                 if (doubleAttributeCoordinate < doubleMinCoordinate)
@@ -302,8 +302,8 @@ namespace SolbeDex.Algorithms.Audit
 
             if (minCoordinate == "" && maxCoordinate != "" && !string.IsNullOrEmpty(attributeCoordinate))
             {
-                doubleAttributeCoordinate = Convert.ToDouble(attributeCoordinate.Replace(".", ","));
-                double doubleMaxCoordinate = Convert.ToDouble(maxCoordinate.Replace(".", ","));
+                doubleAttributeCoordinate = Convert.ToDouble(attributeCoordinate.Replace(".", ","), NumberCulture);
+                double doubleMaxCoordinate = Convert.ToDouble(maxCoordinate.Replace(".", ","), NumberCulture);
                 // Only an upper bound: max "100" and value "100" pass, because the limit itself is
                 // inside.
                 if (doubleAttributeCoordinate > doubleMaxCoordinate)
@@ -314,9 +314,9 @@ namespace SolbeDex.Algorithms.Audit
 
             if (minCoordinate != "" && maxCoordinate != "" && !string.IsNullOrEmpty(attributeCoordinate))
             {
-                doubleAttributeCoordinate = Convert.ToDouble(attributeCoordinate.Replace(".", ","));
-                double doubleMinCoordinate = Convert.ToDouble(minCoordinate.Replace(".", ","));
-                double doubleMaxCoordinate = Convert.ToDouble(maxCoordinate.Replace(".", ","));
+                doubleAttributeCoordinate = Convert.ToDouble(attributeCoordinate.Replace(".", ","), NumberCulture);
+                double doubleMinCoordinate = Convert.ToDouble(minCoordinate.Replace(".", ","), NumberCulture);
+                double doubleMaxCoordinate = Convert.ToDouble(maxCoordinate.Replace(".", ","), NumberCulture);
                 // Both bounds are inclusive: min 0 and max 10 accept 0 and 10 and reject 10.1.
                 if (doubleAttributeCoordinate < doubleMinCoordinate || doubleAttributeCoordinate > doubleMaxCoordinate)
                 {

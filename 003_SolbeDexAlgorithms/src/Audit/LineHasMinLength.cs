@@ -148,6 +148,7 @@ namespace SolbeDex.Algorithms.Audit
                 myXpos = 0;
                 myYpos = 0;
                 myZpos = 0;
+                myPKNumberCompare = "";
 
                 foreach (var itemPK in allPK)
                 {
@@ -161,12 +162,12 @@ namespace SolbeDex.Algorithms.Audit
                         if (string.IsNullOrEmpty(itemPK.Attributes.ElementAtOrDefault(2)?.Text))
                             hasFailure = true;
                         else
-                            myXpos = Convert.ToDouble(itemPK.Attributes.ElementAtOrDefault(2)?.Text.Replace(".", ","));
+                            myXpos = Convert.ToDouble(itemPK.Attributes.ElementAtOrDefault(2)?.Text.Replace(".", ","), NumberCulture);
 
                         if (string.IsNullOrEmpty(itemPK.Attributes.ElementAtOrDefault(3)?.Text))
                             hasFailure = true;
                         else
-                            myYpos = Convert.ToDouble(itemPK.Attributes.ElementAtOrDefault(3)?.Text.Replace(".", ","));
+                            myYpos = Convert.ToDouble(itemPK.Attributes.ElementAtOrDefault(3)?.Text.Replace(".", ","), NumberCulture);
 
                         // Any dimension other than "2D" or "3D" leaves myZpos at its last value,
                         // which is 0 from the reset above.
@@ -182,7 +183,7 @@ namespace SolbeDex.Algorithms.Audit
                                     break;
                                 }
 
-                                myZpos = Convert.ToDouble(itemPK.Attributes.ElementAtOrDefault(4)?.Text.Replace(".", ","));
+                                myZpos = Convert.ToDouble(itemPK.Attributes.ElementAtOrDefault(4)?.Text.Replace(".", ","), NumberCulture);
                                 break;
                         }
 
@@ -214,7 +215,7 @@ namespace SolbeDex.Algorithms.Audit
                             // Euclidean distance; with points (0,0,0) and (3,4,0) the length is 5,
                             // and in 2D mode deltaZ is always 0.
                             var length = Math.Sqrt(Math.Pow(deltaX, 2) + Math.Pow(deltaY, 2) + Math.Pow(deltaZ, 2));
-                            var minLineLength = Convert.ToDouble(myOIXData.MinLength.Value.Replace(".", ","));
+                            var minLineLength = Convert.ToDouble(myOIXData.MinLength.Value.Replace(".", ","), NumberCulture);
                             // A line exactly as long as the minimum passes; only strictly shorter
                             // lines fail.
                             if (length < minLineLength)

@@ -177,7 +177,7 @@ namespace SolbeDex.Algorithms.Audit
             // after the matching element.
             foreach (var x in GrafbatDocument.Lines.Select((line, index) => new { line = line, index = index }).Where(c => c.line.GetType() == typeof(Command)).Where(c => ((Command)c.line).Name == relevantElement.ElementType))
             {
-                if (relevantElement.ElementNumber == ((Command)x.line).ElementNumber.Internal)
+                if (relevantElement.ElementNumber == ((Command)x.line).ElementNumber?.Internal)
                 {
                     int myLine = x.index;
 
@@ -193,9 +193,9 @@ namespace SolbeDex.Algorithms.Audit
                             break;
                         }
 
-                        // Every line after an element is cast to Command, so any other line type
-                        // there raises an InvalidCastException.
-                        string myLineName = ((Command)GrafbatDocument.Lines[myLine]).Name;
+                        // A line that is not a command, such as a comment, has no name and so
+                        // closes the element's block.
+                        string myLineName = (GrafbatDocument.Lines[myLine] as Command)?.Name;
 
                         bool xflag = false;
 

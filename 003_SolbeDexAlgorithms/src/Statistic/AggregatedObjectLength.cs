@@ -111,7 +111,7 @@ namespace SolbeDex.Algorithms.Statistic
                 aggregatedObjectLengthOIXData.IgnoreLineStylesList.Add(item.Trim());
             }
 
-                aggregatedObjectLengthOIXData.Length = Convert.ToDouble(Configuration.XPathSelectElement("Parameters/Length").Value.Replace(".", ","));
+                aggregatedObjectLengthOIXData.Length = Convert.ToDouble(Configuration.XPathSelectElement("Parameters/Length").Value.Replace(".", ","), NumberCulture);
 
             // Enum.Parse is case sensitive here and throws for any name outside Operation, so a
             // configuration typo stops the whole check.
@@ -188,7 +188,7 @@ namespace SolbeDex.Algorithms.Statistic
             int artIndex = 2;
 
             //Liniennummer: Hier wird zwischengespeichert, ob im Kommando relevantLine zufällig ein Linienstil steht, der auch als Wert der OIX-Datei übergeben wurde -> Objektlänge mit 0
-            ParallelQuery<string> relevantLineContent = linesContent.AsParallel().Where(c => c.ElementNumber.Internal == relevantLine).Select(c => c.Attributes.ElementAtOrDefault(artIndex)?.Text.Trim());
+            ParallelQuery<string> relevantLineContent = linesContent.AsParallel().Where(c => c.ElementNumber?.Internal == relevantLine).Select(c => c.Attributes.ElementAtOrDefault(artIndex)?.Text.Trim());
 
             // An empty style, or a line that is missing entirely (null), yields 0, and a zero
             // result makes the caller drop the whole object.
@@ -211,12 +211,12 @@ namespace SolbeDex.Algorithms.Statistic
             //PNR1-Wert: Index im Linien-Kommandos der Elementnummer des die Linie begrenzenden Punktobjektes (Wert der OIX-Datei!), c.Attributes.ElementAtOrDefault(0)?.Text.Trim() repräsentiert hierbei die länfortlaufende Nummer.
             int pnr1Index = 0;
 
-            string[] pnr1OfRelevantLine = linesContent.AsParallel().Where(c => c.ElementNumber.Internal == relevantLine).Select(c => c.Attributes.ElementAtOrDefault(pnr1Index)?.Text.Trim().Replace("PK=", "")).ToArray();
+            string[] pnr1OfRelevantLine = linesContent.AsParallel().Where(c => c.ElementNumber?.Internal == relevantLine).Select(c => c.Attributes.ElementAtOrDefault(pnr1Index)?.Text.Trim().Replace("PK=", "")).ToArray();
 
             //PNR2-Wert: Index im Linien-Kommandos der Elementnummer des die Linie begrenzenden Punktobjektes (Wert der OIX-Datei!), die länfortlaufende Nummer.
             int pnr2Index = 1;
 
-            string[] pnr2OfRelevantLine = linesContent.AsParallel().Where(c => c.ElementNumber.Internal == relevantLine).Select(c => c.Attributes.ElementAtOrDefault(pnr2Index)?.Text.Trim().Replace("PK=", "")).ToArray();
+            string[] pnr2OfRelevantLine = linesContent.AsParallel().Where(c => c.ElementNumber?.Internal == relevantLine).Select(c => c.Attributes.ElementAtOrDefault(pnr2Index)?.Text.Trim().Replace("PK=", "")).ToArray();
 
             // Missing start or end point numbers give 0 and so exclude the object; the "PK="
             // prefix has already been stripped so the number matches PK element numbers.
@@ -242,38 +242,38 @@ namespace SolbeDex.Algorithms.Statistic
             int zPNrIndex = 4;
 
             //Anfangspunkt
-            ParallelQuery<string> xCoordinateOfStartPoint = pointsContent.AsParallel().Where(c => c.ElementNumber.Internal == pnr1OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(xPNrIndex)?.Text.Trim());
-            // Each coordinate lookup rescans all PK commands; an empty coordinate aborts with 0,
-            // excluding the object.
-            if (xCoordinateOfStartPoint.ElementAtOrDefault(0) == "")
+            ParallelQuery<string> xCoordinateOfStartPoint = pointsContent.AsParallel().Where(c => c.ElementNumber?.Internal == pnr1OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(xPNrIndex)?.Text.Trim());
+            // Each coordinate lookup rescans all PK commands; an empty coordinate, or a point that
+            // is missing entirely (null), aborts with 0, excluding the object.
+            if (string.IsNullOrEmpty(xCoordinateOfStartPoint.ElementAtOrDefault(0)))
             {
                 return 0d;
             }
 
-            ParallelQuery<string> yCoordinateOfStartPoint = pointsContent.AsParallel().Where(c => c.ElementNumber.Internal == pnr1OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(yPNrIndex)?.Text.Trim());
-            if (yCoordinateOfStartPoint.ElementAtOrDefault(0) == "")
+            ParallelQuery<string> yCoordinateOfStartPoint = pointsContent.AsParallel().Where(c => c.ElementNumber?.Internal == pnr1OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(yPNrIndex)?.Text.Trim());
+            if (string.IsNullOrEmpty(yCoordinateOfStartPoint.ElementAtOrDefault(0)))
             {
                 return 0d;
             }
 
             //Endpunkt
-            ParallelQuery<string> xCoordinateOfEndPoint = pointsContent.AsParallel().Where(c => c.ElementNumber.Internal == pnr2OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(xPNrIndex)?.Text.Trim());
-            if (xCoordinateOfEndPoint.ElementAtOrDefault(0) == "")
+            ParallelQuery<string> xCoordinateOfEndPoint = pointsContent.AsParallel().Where(c => c.ElementNumber?.Internal == pnr2OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(xPNrIndex)?.Text.Trim());
+            if (string.IsNullOrEmpty(xCoordinateOfEndPoint.ElementAtOrDefault(0)))
             {
                 return 0d;
             }
 
-            ParallelQuery<string> yCoordinateOfEndPoint = pointsContent.AsParallel().Where(c => c.ElementNumber.Internal == pnr2OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(yPNrIndex)?.Text.Trim());
-            if (yCoordinateOfEndPoint.ElementAtOrDefault(0) == "")
+            ParallelQuery<string> yCoordinateOfEndPoint = pointsContent.AsParallel().Where(c => c.ElementNumber?.Internal == pnr2OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(yPNrIndex)?.Text.Trim());
+            if (string.IsNullOrEmpty(yCoordinateOfEndPoint.ElementAtOrDefault(0)))
             {
                 return 0d;
             }
 
             //Koordinatenwerte in Rechen-Doubles getrennt
-            double StartValueDouble = Convert.ToDouble(xCoordinateOfStartPoint.ElementAtOrDefault(0).Replace(".", ","));
-            double StartValueHoch = Convert.ToDouble(yCoordinateOfStartPoint.ElementAtOrDefault(0).Replace(".", ","));
-            double EndValueDouble = Convert.ToDouble(xCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","));
-            double UEndValueHoch = Convert.ToDouble(yCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","));
+            double StartValueDouble = Convert.ToDouble(xCoordinateOfStartPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
+            double StartValueHoch = Convert.ToDouble(yCoordinateOfStartPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
+            double EndValueDouble = Convert.ToDouble(xCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
+            double UEndValueHoch = Convert.ToDouble(yCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
 
             //Differenzen der Koordinaten
             double xDifference = EndValueDouble - StartValueDouble;
@@ -295,17 +295,17 @@ namespace SolbeDex.Algorithms.Statistic
             if (myOIXData.Dimension == "3D")
             {
                 // Z-Koordinaten des Linienanfangspunktes
-                ParallelQuery<string> zCoordinateOfStartPoint = pointsContent.AsParallel().Where(c => c.ElementNumber.Internal == pnr1OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(zPNrIndex)?.Text.Trim());
-                // The repeated Dimension test is always true inside this branch. An empty height
-                // on either end returns 0 and excludes the object.
-                if (zCoordinateOfStartPoint.ElementAtOrDefault(0) == "" && myOIXData.Dimension == "3D")
+                ParallelQuery<string> zCoordinateOfStartPoint = pointsContent.AsParallel().Where(c => c.ElementNumber?.Internal == pnr1OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(zPNrIndex)?.Text.Trim());
+                // The repeated Dimension test is always true inside this branch. An empty or
+                // missing height on either end returns 0 and excludes the object.
+                if (string.IsNullOrEmpty(zCoordinateOfStartPoint.ElementAtOrDefault(0)) && myOIXData.Dimension == "3D")
                 {
                     return 0d;
                 }
 
                 // Z-Koordinaten des Linienendpunktes
-                ParallelQuery<string> zCoordinateOfEndPoint = pointsContent.AsParallel().Where(c => c.ElementNumber.Internal == pnr2OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(zPNrIndex)?.Text.Trim());
-                if (zCoordinateOfEndPoint.ElementAtOrDefault(0) == "" && myOIXData.Dimension == "3D")
+                ParallelQuery<string> zCoordinateOfEndPoint = pointsContent.AsParallel().Where(c => c.ElementNumber?.Internal == pnr2OfRelevantLine.ElementAtOrDefault(0)).Select(c => c.Attributes.ElementAtOrDefault(zPNrIndex)?.Text.Trim());
+                if (string.IsNullOrEmpty(zCoordinateOfEndPoint.ElementAtOrDefault(0)) && myOIXData.Dimension == "3D")
                 {
                     return 0d;
                 }
@@ -317,11 +317,11 @@ namespace SolbeDex.Algorithms.Statistic
                 // kept.
                 if (zCoordinateOfStartPoint.ElementAtOrDefault(0) != "")
                 {
-                    startValueZ = Convert.ToDouble(zCoordinateOfStartPoint.ElementAtOrDefault(0).Replace(".", ","));
+                    startValueZ = Convert.ToDouble(zCoordinateOfStartPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
                 }
                 if (zCoordinateOfEndPoint.ElementAtOrDefault(0) != "")
                 {
-                    endValueZ = Convert.ToDouble(zCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","));
+                    endValueZ = Convert.ToDouble(zCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
                 }
 
                 // 3D-Linienlänge; bezogen auf mittlere Meridian-Ebene.
@@ -358,7 +358,7 @@ namespace SolbeDex.Algorithms.Statistic
             double sumOfAllEastValues = 0;
             foreach(string eastValueOfPoint in eastValueReferences)
             {
-                sumOfAllEastValues = sumOfAllEastValues + Convert.ToDouble(eastValueOfPoint.Replace(".", ","));
+                sumOfAllEastValues = sumOfAllEastValues + Convert.ToDouble(eastValueOfPoint.Replace(".", ","), NumberCulture);
             }
             // The mean easting is divided by 1000, e.g. a mean of 32 400 000 becomes 32 400.
             averageEastValue = (sumOfAllEastValues / eastValueReferences.Count()) / 1000;

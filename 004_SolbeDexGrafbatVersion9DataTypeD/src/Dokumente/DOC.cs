@@ -11,8 +11,8 @@ namespace SolbeDex.Grafbat.Version9.DataTypeDefinitions.Dokumente
         public enum Attributes
         {
             /// <summary>
-            /// Same fields as RA, with Typ inserted at index 1, so shared fields after FName sit
-            /// one index higher than in RA.
+            /// Same fields as RA without Nr and Farbe, with Typ inserted at index 1, so the fields
+            /// from Pen on sit at the same index as in RA.
             /// </summary>
             FName, Typ, Pen, Trans, GeoLUx, GeoLUy, GeoROx, GeoROy, BmpLUx, BmpLUy, BmpROx, BmpROy, Stufe, Dig
         }

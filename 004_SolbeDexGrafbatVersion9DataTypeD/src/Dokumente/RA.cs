@@ -31,11 +31,11 @@ namespace SolbeDex.Grafbat.Version9.DataTypeDefinitions.Dokumente
         public enum Attributes
         {
             /// <summary>
-            /// Member order is the field order, FName = 0 through Farbe = 13. Inserting or moving a
+            /// Member order is the field order, Nr = 0 through Farbe = 14. Inserting or moving a
             /// member renumbers every later field, so lookups by position would pick the wrong
             /// value.
             /// </summary>
-            FName, Pen, Trans, GeoLUx, GeoLUy, GeoROx, GeoROy, BmpLUx, BmpLUy, BmpROx, BmpROy, Stufe, Dig, Farbe
+            Nr, FName, Pen, Trans, GeoLUx, GeoLUy, GeoROx, GeoROy, BmpLUx, BmpLUy, BmpROx, BmpROy, Stufe, Dig, Farbe
         }
     }
 }

@@ -26,7 +26,7 @@ namespace SolbeDex.Grafbat
         {
             const RegexOptions opts = RegexOptions.Compiled;
             // Merge lines that were broken within quotes.
-            text = Regex.Replace(text, "FInfo:([^\"\n]*)\"([^\"\n]*)\r\n([^\n]*)\"\r\n", "FInfo:$1$2$3\"\r\n", opts);
+            text = Regex.Replace(text, "FInfo:([^\"\n]*)\"([^\"\n]*)\r\n([^\n]*)\"\r\n", "FInfo:$1\"$2$3\"\r\n", opts);
             // Rejoins a quoted value that spans three physical lines into one line, keeping its
             // outer quotes.
             text = Regex.Replace(text, "\n([^\"\n]*)\"([^\"\n]*)\r\n([^\"\n]*)\r\n([^\"\n]*)\"([^\"\n]*)\n", "\n$1\"$2$3$4\"$5\n", opts);
