@@ -12,7 +12,7 @@ using SolbeDex.Grafbat.Version9.DataTypeDefinitions.Sachdaten;
 namespace SolbeDex.Algorithms.Audit
 {
     /// <summary>
-    /// TextStyle OIX data
+    /// TextIsLabel OIX data
     /// </summary>
     public class TextIsLabelOIXData
     {
