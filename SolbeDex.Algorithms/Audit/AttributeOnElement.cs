@@ -429,7 +429,7 @@ namespace SolbeDex.Algorithms.Audit
             , ref string attributeToCheck, string ftableReference, ref string dbId, ref string attributesRecordName)
         {
             bool correctFTable = false;
-            bool ornamentFound = false;
+            bool found = false;
             bool correctRecord = false;
             bool correctDBid = false;
 
@@ -458,7 +458,7 @@ namespace SolbeDex.Algorithms.Audit
                             {
                                 attributeToCheck = texts[0];
 
-                                ornamentFound = true;
+                                found = true;
                                 break;
                             }
                         }
@@ -471,12 +471,12 @@ namespace SolbeDex.Algorithms.Audit
                 }
             }
 
-            if (ornamentFound == false)
+            if (found == false)
             {
                 return false;
             }
 
-            ornamentFound = false;
+            found = false;
 
             foreach (var line in myFInfos)
             {
@@ -514,7 +514,7 @@ namespace SolbeDex.Algorithms.Audit
                     {
                         if (attribute.Text.Contains(attributeToCheck))
                         {
-                            ornamentFound = true;
+                            found = true;
 
                             attributeToCheck = attribute.Text;
                             break;
@@ -524,13 +524,13 @@ namespace SolbeDex.Algorithms.Audit
                     attributeCounter += 1;
                 }
 
-                if (ornamentFound)
+                if (found)
                 {
                     break;
                 }
             }
 
-            return ornamentFound;
+            return found;
         }
 
         /// <summary>

@@ -75,15 +75,15 @@ namespace SolbeDex.Algorithms.Audit
                                 {
                                     PrüfungsZähler += 1;
                                     // Value for X Coordinate in OIX2-Command can be Min or Max.
-                                    Result = ValueInRange(command.Attributes.ElementAtOrDefault(2)?.Text, myOIXData.Coordinates[0], myOIXData.Coordinates[1]);
+                                    Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(2)?.Text, myOIXData.Coordinates[0], myOIXData.Coordinates[1]);
                                     // These breaks leave the switch at the first axis out of
                                     // range, so later axes are not checked.
                                     if (Result) break;
                                     // Value for Y Coordinate in OIX2-Command can be MIN or Max.
-                                    Result = ValueInRange(command.Attributes.ElementAtOrDefault(3)?.Text, myOIXData.Coordinates[2], myOIXData.Coordinates[3]);
+                                    Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(3)?.Text, myOIXData.Coordinates[2], myOIXData.Coordinates[3]);
                                     if (Result) break;
                                     // Value for Z-Coordinate in OIX2-Command can be null, Min or Max.
-                                    Result = ValueInRange(command.Attributes.ElementAtOrDefault(4)?.Text, myOIXData.Coordinates[4], myOIXData.Coordinates[5]);
+                                    Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(4)?.Text, myOIXData.Coordinates[4], myOIXData.Coordinates[5]);
                                     if (Result) break;
 
                                     break;
@@ -103,10 +103,10 @@ namespace SolbeDex.Algorithms.Audit
                                     }
 
                                     // Value for X Coordinate in OIX2-Command can be Min or Max.
-                                    Result = ValueInRange(command.Attributes.ElementAtOrDefault(2)?.Text, myOIXData.Coordinates[0], myOIXData.Coordinates[1]);
+                                    Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(2)?.Text, myOIXData.Coordinates[0], myOIXData.Coordinates[1]);
                                     if (Result) break;
                                     // Value for Y Coordinate in OIX2-Command can be MIN or Max.
-                                    Result = ValueInRange(command.Attributes.ElementAtOrDefault(3)?.Text, myOIXData.Coordinates[2], myOIXData.Coordinates[3]);
+                                    Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(3)?.Text, myOIXData.Coordinates[2], myOIXData.Coordinates[3]);
                                     if (Result) break;
 
                                     break;
@@ -125,11 +125,11 @@ namespace SolbeDex.Algorithms.Audit
                                     else
                                     {
                                         // Value for X Coordinate in OIX2-Command can be Min or Max.
-                                        Result = ValueInRange(command.Attributes.ElementAtOrDefault(2)?.Text, myOIXData.Coordinates[0], myOIXData.Coordinates[1]);
+                                        Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(2)?.Text, myOIXData.Coordinates[0], myOIXData.Coordinates[1]);
                                         if (!Result)
                                         {
                                             // Value for Y Coordinate in OIX2-Command can be MIN or Max.
-                                            Result = ValueInRange(command.Attributes.ElementAtOrDefault(3)?.Text, myOIXData.Coordinates[2], myOIXData.Coordinates[3]);
+                                            Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(3)?.Text, myOIXData.Coordinates[2], myOIXData.Coordinates[3]);
                                             if (Result) break;
                                         }
                                     }
@@ -205,7 +205,7 @@ namespace SolbeDex.Algorithms.Audit
             string Max_Y;
             string Min_Z;
             string Max_Z;
-            // A missing bound node becomes "", which ValueInRange treats as no limit on that side.
+            // A missing bound node becomes "", which ValueOutOfRange treats as no limit on that side.
             if (Configuration.XPathSelectElement("Parameters/BoundingBox/MinX") != null)
             {
                 Min_X = Configuration.XPathSelectElement("Parameters/BoundingBox/MinX").Value;
@@ -274,7 +274,7 @@ namespace SolbeDex.Algorithms.Audit
         /// Returns true when the value is out of range, or missing while a bound is set. With both
         /// bounds "" it always returns false.
         /// </summary>
-        bool ValueInRange(string attributeCoordinate, string minCoordinate, string maxCoordinate)
+        bool ValueOutOfRange(string attributeCoordinate, string minCoordinate, string maxCoordinate)
         {
             double doubleAttributeCoordinate = 0;
             bool result = false;

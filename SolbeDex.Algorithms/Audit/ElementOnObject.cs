@@ -51,7 +51,7 @@ namespace SolbeDex.Algorithms.Audit
         public override void Run()
         {
             MakeNewProtocolEntry();
-            int checkedElementsCounter1elementOnObject = 0;
+            int checkedElementsCounter = 0;
             List<ElementOfElementOnObject> elementOnObjectOKList = new List<ElementOfElementOnObject>();
             List<ElementOfElementOnObject> elementOnObjectOKTmpList = new List<ElementOfElementOnObject>();
             List<TEBackwardData> teBackwardTmpList = new List<TEBackwardData>();
@@ -70,8 +70,8 @@ namespace SolbeDex.Algorithms.Audit
                     // ReadOUTData appends the links of every object of this style to the list. The
                     // counter runs across all styles, so CheckedElements always shows the running
                     // total.
-                    this.ReadOUTData(OOArtRequired, ref elementOnObjectOKList, ref checkedElementsCounter1elementOnObject);
-                    Algorithm.ProtocolData[ProtocolIndex].CheckedElements = checkedElementsCounter1elementOnObject;
+                    this.ReadOUTData(OOArtRequired, ref elementOnObjectOKList, ref checkedElementsCounter);
+                    Algorithm.ProtocolData[ProtocolIndex].CheckedElements = checkedElementsCounter;
                     if (elementOnObjectOKList.Count > 0)
                     {
                         // Backward TE links are merged in before the grouping, so they are checked
@@ -258,28 +258,28 @@ namespace SolbeDex.Algorithms.Audit
         /// <param name="teBackwardDatas">Liste mit allen Zahlen von Linien</param>
         public void ReadOUT_TEBackwardData(ref List<TEBackwardData> teBackwardDatas)
         {
-            var TRCoommandsLines = GrafbatDocument.Lines.OfType<Command>().Where(c => c.Name == "TR");
-            var TECoommandsLines = GrafbatDocument.Lines.OfType<Command>().Where(c => c.Name == "TE");
+            var TRCommandLines = GrafbatDocument.Lines.OfType<Command>().Where(c => c.Name == "TR");
+            var TECommandLines = GrafbatDocument.Lines.OfType<Command>().Where(c => c.Name == "TE");
             int OOElementNumber = 0;
             int TEElementLinkElementNumber = 0;
             int OORTEIdentityNumber = 0;
             string TEElementLinkElementStyle = "";
             string OORTEIdentityType = "";
             //OO- und Z- und TE-Felder von TR-Befehlen suchen
-            foreach (var TRCoommand in TRCoommandsLines)
+            foreach (var TRCommand in TRCommandLines)
             {
                 //OO holen
-                if (TRCoommand.ElementNumber != null)
+                if (TRCommand.ElementNumber != null)
                 {
                     // If a TR has no usable element number, OOElementNumber keeps the value of the
                     // previous TR. For the first TR that value is 0.
-                    if (TRCoommand.ElementNumber.Internal.Length != 0)
+                    if (TRCommand.ElementNumber.Internal.Length != 0)
                     {
-                        OOElementNumber = Convert.ToInt32(TRCoommand.ElementNumber.Internal);
+                        OOElementNumber = Convert.ToInt32(TRCommand.ElementNumber.Internal);
                     }
                 }
                 //Z und TE kommen in Parameter
-                string TRParam = TRCoommand.Attributes.ElementAtOrDefault(0)?.Text; // 0 is the index of first param...
+                string TRParam = TRCommand.Attributes.ElementAtOrDefault(0)?.Text; // 0 is the index of first param...
                 // The first TR attribute has the form "type=number". For example, "OO=12" gives
                 // the type "OO" and the number 12. Text without '=' makes splitStr[1] throw.
                 var splitStr = TRParam.Split('=');
@@ -287,7 +287,7 @@ namespace SolbeDex.Algorithms.Audit
                 OORTEIdentityNumber = Convert.ToInt32(splitStr[1].Trim());
 
                 //Backward-Link suchen...
-                foreach (var TECommand in TECoommandsLines)
+                foreach (var TECommand in TECommandLines)
                 {
                     if (TECommand.ElementNumber != null)  //TE holen
                     {
@@ -367,12 +367,12 @@ namespace SolbeDex.Algorithms.Audit
                         if (CheckElementNumber == ElementLinkElementNumber)
                         {
                             int elementNumber = 0;
-                            string TPRelementType = Value.Attributes.ElementAtOrDefault(0)?.Text;
+                            string ORParam = Value.Attributes.ElementAtOrDefault(0)?.Text;
                             // The OR parameter has the form "type=number". For example, "PK=5"
                             // means the PK command with element number 5.
-                            var splitStr = TPRelementType.Split('=');
+                            var splitStr = ORParam.Split('=');
                             string elementType = splitStr[0].Trim();
-                            int TPRelementNumber = Convert.ToInt32(splitStr[1].Trim());
+                            int linkedElementNumber = Convert.ToInt32(splitStr[1].Trim());
                             foreach (var line in GrafbatDocument.Lines)
                             {
                                 if (line.ToString().Contains(".Command"))
@@ -389,7 +389,7 @@ namespace SolbeDex.Algorithms.Audit
                                         // elementNumber carries over from the last numbered
                                         // command of that type, so a command without a number can
                                         // match on the previous value.
-                                        if (TPRelementNumber == elementNumber)
+                                        if (linkedElementNumber == elementNumber)
                                         {
                                             string myString = "";
                                             // The style is at attribute 1 for PK and TE, and at
@@ -410,7 +410,7 @@ namespace SolbeDex.Algorithms.Audit
                                             // One row is added per linked element. It holds the
                                             // object, the OR link, and the linked element with its
                                             // style.
-                                            elementOnObjectOKList.Add(new ElementOfElementOnObject { OOElementType = OORElementType, OOElementNumber = CheckElementNumber, OOStyle = ORStyle, ORElementType = ElementLinkElementType, ORElementNumber = ElementLinkElementNumber, ElementLinkElementType = elementType, ElementLinkElementNumber = TPRelementNumber, ElementLinkElementStyle = myString });
+                                            elementOnObjectOKList.Add(new ElementOfElementOnObject { OOElementType = OORElementType, OOElementNumber = CheckElementNumber, OOStyle = ORStyle, ORElementType = ElementLinkElementType, ORElementNumber = ElementLinkElementNumber, ElementLinkElementType = elementType, ElementLinkElementNumber = linkedElementNumber, ElementLinkElementStyle = myString });
                                         }
                                     }
                                 }

@@ -108,23 +108,23 @@ namespace SolbeDex.Algorithms.Audit
                     // line's first attribute is compared against.
                     IDsOfCommand = string.Format(c.Name + "=" + c.ElementNumber.Internal);
                 }
-                string isrvalue = "";
+                string elementStyle = "";
                 switch (myOIXData.ElementType)
                 {
                     case "PK":
-                        isrvalue = c.Attributes.ElementAtOrDefault(1)?.Text;
+                        elementStyle = c.Attributes.ElementAtOrDefault(1)?.Text;
                         break;
                     case "LI":
-                        isrvalue = c.Attributes.ElementAtOrDefault(2)?.Text;
+                        elementStyle = c.Attributes.ElementAtOrDefault(2)?.Text;
                         break;
                     case "OO":
-                        isrvalue = c.Attributes.ElementAtOrDefault(1)?.Text;
+                        elementStyle = c.Attributes.ElementAtOrDefault(1)?.Text;
                         break;
                 }
                 // An element whose style is listed twice is added twice and so checked twice.
-                foreach (string mes in myOIXData.ElementStylesList)
+                foreach (string style in myOIXData.ElementStylesList)
                 {
-                    if (isrvalue == mes)
+                    if (elementStyle == style)
                     {
                         returnList.Add(IDsOfCommand);
                     }
@@ -147,9 +147,9 @@ namespace SolbeDex.Algorithms.Audit
                 {
                     IDsOfTe = te.ElementNumber.Internal;
                 }
-                foreach (string mes in myOIXData.LabelStylesList)
+                foreach (string labelStyle in myOIXData.LabelStylesList)
                 {
-                    if (te.Attributes.ElementAtOrDefault(1)?.Text == mes)
+                    if (te.Attributes.ElementAtOrDefault(1)?.Text == labelStyle)
                     {                        
                         returnList.Add(IDsOfTe);
                     }
@@ -160,7 +160,7 @@ namespace SolbeDex.Algorithms.Audit
 
         private void LabelCountOnElementInRangeCheck(LabelCountOnElementInRangeOIXData myOIXData, List<string> elementsToCheck, List<string> teWithValidStyleList)
         {
-            string texard = "";
+            string labelNumber = "";
             // Each TR links the label numbered in its own element number to the element key held
             // in its first attribute.
             IEnumerable<Command> trList = GrafbatDocument.Lines.OfType<Command>().Where(c => c.Name == "TR");
@@ -172,7 +172,7 @@ namespace SolbeDex.Algorithms.Audit
                 {
                     if (tr.ElementNumber != null && tr.ElementNumber.Internal.Length != 0)
                     {
-                        texard = tr.ElementNumber.Internal;
+                        labelNumber = tr.ElementNumber.Internal;
                     }
                     if (tr.Attributes.ElementAtOrDefault(0)?.Text.Trim() == element)
                     {
@@ -180,7 +180,7 @@ namespace SolbeDex.Algorithms.Audit
                         {
                             // Every matching entry adds one, so a label listed twice in the valid
                             // list is counted twice.
-                            if (teElement == texard)
+                            if (teElement == labelNumber)
                             {                                    
                                 labelCount++;
                             }

@@ -113,10 +113,10 @@ namespace SolbeDex.Algorithms.Audit
             XElement pointStyles = Configuration.XPathSelectElement("Parameters/PointStyles");
             // PointStyles and LineStyles are required. If either element is missing, .Value throws
             // and Run passes the exception on.
-            string linePointStylesOIX = pointStyles.Value;
+            string pointStylesOIX = pointStyles.Value;
 
             XElement lineStyles = Configuration.XPathSelectElement("Parameters/LineStyles");
-            string linePointStylesOIX2 = lineStyles.Value;
+            string lineStylesOIX = lineStyles.Value;
 
             //Styles optional
             XElement ignoreLineStyles = Configuration.XPathSelectElement("Parameters/IgnoreLineStyles");
@@ -150,7 +150,7 @@ namespace SolbeDex.Algorithms.Audit
             //Durch den Point-Styles-Filter wird auch die "FINDEvonPKundLINIENfürAUDIT"-Liste erstellt, die geprüft werden sollen
             myOIXData.PointStylesList.Clear();
             // Entries are split on commas and trimmed, the same as the line style filters below.
-            foreach (string pointStyle in linePointStylesOIX.Split(','))
+            foreach (string pointStyle in pointStylesOIX.Split(','))
             {
                 myOIXData.PointStylesList.Add(pointStyle.Trim());
 
@@ -158,17 +158,17 @@ namespace SolbeDex.Algorithms.Audit
 
             //Linien-Styles-Filter
             myOIXData.LineStylesList.Clear();
-            foreach (string pointStyle in linePointStylesOIX2.Split(','))
+            foreach (string lineStyle in lineStylesOIX.Split(','))
             {
-                myOIXData.LineStylesList.Add(pointStyle.Trim());
+                myOIXData.LineStylesList.Add(lineStyle.Trim());
 
             }
 
             //Ignorierte Linien-Styles-Filter
             myOIXData.IgnoreLineStylesList.Clear();
-            foreach (string pointStyle in ignoreLinesOIX.Split(','))
+            foreach (string lineStyle in ignoreLinesOIX.Split(','))
             {
-                myOIXData.IgnoreLineStylesList.Add(pointStyle.Trim());
+                myOIXData.IgnoreLineStylesList.Add(lineStyle.Trim());
 
             }
             return myOIXData;
@@ -356,14 +356,14 @@ namespace SolbeDex.Algorithms.Audit
                     foreach (var attribute in row.Attributes)
                     {
 
-                        string splitEle = "";
+                        string attributeName = "";
                         //Verwendetet Punkte für Point1 und Point2 einer Linie ermitteln.
 
-                        splitEle = Enum.GetName(typeof(SolbeDex.Grafbat.Version9.DataTypeDefinitions.Linien.LI.Attributes), i);
+                        attributeName = Enum.GetName(typeof(SolbeDex.Grafbat.Version9.DataTypeDefinitions.Linien.LI.Attributes), i);
                         // Only the attributes that the enum names PNr1 or PNr2 are compared with
                         // the point. If the enum has fewer members than the row has attributes,
                         // GetName returns null for the rest and they are skipped.
-                        if (splitEle == "PNr1" || splitEle == "PNr2")
+                        if (attributeName == "PNr1" || attributeName == "PNr2")
                         {
                             //Nur Linien, die mit "PK=" anfangen, und an dem entsprechenden Punkt dran hängen
                             if (attribute.Text.Trim().Replace("PK=", "") == point)

@@ -30,15 +30,15 @@ namespace SolbeDex.Algorithms.Audit
                     Message = string.Format(Resources.StartWithoutElementType, Configuration.Name.ToString())
                 });
 
-                var myOiXData = ReadOIXData();
+                var myOIXData = ReadOIXData();
 
-                var linesToCheck = ReadOUTLIs(myOiXData);
+                var linesToCheck = ReadOUTLIs(myOIXData);
 
                 // The checked count covers every selected line, including those later reported as
                 // successes because their points were not found.
                 Algorithm.ProtocolData[ProtocolIndex].CheckedElements = linesToCheck.Count;
 
-                LIHasMinLength(linesToCheck, myOiXData);
+                LIHasMinLength(linesToCheck, myOIXData);
 
                 SummaryMessage();
             }

@@ -221,7 +221,7 @@ namespace SolbeDex.Algorithms.Audit
             List<ElementLinkType> elementLinkTypeList)
         {
             var myElementNumber = "";
-            var hasIgnoreLineStyle = false;
+            var styleInList = false;
             var countSequence = 0;
             var PolygonLines = new List<Polygon>();
             var myLI = GrafbatDocument.Lines
@@ -234,7 +234,7 @@ namespace SolbeDex.Algorithms.Audit
                 var itemElementLink = itemElementLinkType.ElementLink.Split('=')[1].Trim();
                 foreach (var itemLI in myLI)
                 {
-                    hasIgnoreLineStyle = false;
+                    styleInList = false;
                     if (itemLI.ElementNumber != null && itemLI.ElementNumber.Internal.Length != 0)
                         myElementNumber = itemLI.ElementNumber.Internal;
 
@@ -253,7 +253,7 @@ namespace SolbeDex.Algorithms.Audit
 
                         foreach (var itemIgnoreLineStyleRequired in myOIXData.IgnoreLineStylesRequiredList)
                         {
-                            if (myLineStyle == itemIgnoreLineStyleRequired) hasIgnoreLineStyle = true;
+                            if (myLineStyle == itemIgnoreLineStyleRequired) styleInList = true;
                         }
 
                         foreach (var itemLineStyleRequired in myOIXData.LineStylesRequiredList)
@@ -263,7 +263,7 @@ namespace SolbeDex.Algorithms.Audit
                             // being cleared.
                             if (myLineStyle == itemLineStyleRequired && itemElementLinkType.ElementType == "2")
                             {
-                                hasIgnoreLineStyle = true; // contains a valid style
+                                styleInList = true; // contains a valid style
                                 PolygonLines.Add(new Polygon
                                 {
                                     PNR1 = myPnr1,
@@ -275,7 +275,7 @@ namespace SolbeDex.Algorithms.Audit
                         // A line of a style that is neither required nor ignored discards all
                         // lines gathered so far for the object, which later makes it fail as
                         // empty.
-                        if (!hasIgnoreLineStyle)
+                        if (!styleInList)
                         {
                             PolygonLines.Clear();
                         }

@@ -52,10 +52,7 @@ namespace SolbeDex.Algorithms.Audit
         {
             try
             {
-                // Declared outside the loops so it keeps the last object style after the loop
-                // ends.
-                string lineStyle = "";
-                string siteCodeNumber;
+                string objectNumber;
 
                 // The lists are shared across all objects and emptied after each one, because the
                 // helpers append to them instead of creating new ones.
@@ -75,18 +72,17 @@ namespace SolbeDex.Algorithms.Audit
 
                 foreach (string objectStyleRequired in myOIXData.ObjectStylesRequiredList)
                 {
-                    lineStyle = objectStyleRequired;
-                    elementOfOOIsPolylines = ReadOUTOOData(lineStyle);
+                    elementOfOOIsPolylines = ReadOUTOOData(objectStyleRequired);
                     if (elementOfOOIsPolylines.Count > 0)
                     {
                         Algorithm.ProtocolData[ProtocolIndex].CheckedElements += elementOfOOIsPolylines.Count; //Anzahl der geprüften Elemente
                         foreach (ElementOfOOIsPolyline elementNumber in elementOfOOIsPolylines)
                         {
-                            siteCodeNumber = elementNumber.ElementNumber.ToString();
-                            Signification = "OO" + siteCodeNumber;
+                            objectNumber = elementNumber.ElementNumber.ToString();
+                            Signification = "OO" + objectNumber;
                             // Appends the object's lines to lineList. The list comes back empty
                             // when no link matched, or when ReadOutLIData reset it.
-                            ReadOUTORData(myOIXData, siteCodeNumber, lineList);
+                            ReadOUTORData(myOIXData, objectNumber, lineList);
                             // An empty line list means the object has no usable lines, so the else
                             // branch reports it as an error.
                             if (lineList.Count > 0)

@@ -152,9 +152,9 @@ namespace SolbeDex.Algorithms.Audit
             myOIXData.StylesList.Clear();
             // The list is comma separated and each entry is trimmed, so "A, B" gives "A" and "B".
             // An empty value gives one empty entry, which matches only an empty style text.
-            foreach (string pointStyle in myOIXData.Styles.Value.Split(','))
+            foreach (string style in myOIXData.Styles.Value.Split(','))
             {
-                myOIXData.StylesList.Add(pointStyle.Trim());
+                myOIXData.StylesList.Add(style.Trim());
             }
 
             return myOIXData;

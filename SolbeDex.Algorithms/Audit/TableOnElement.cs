@@ -179,15 +179,15 @@ namespace SolbeDex.Algorithms.Audit
             {
                 if (relevantElement.ElementNumber == ((Command)x.line).ElementNumber?.Internal)
                 {
-                    int myLine = x.index;
+                    int lineIndex = x.index;
 
                     for (int i = 1; i <= GrafbatDocument.Lines.Count<Line>(); ++i)
                     {
-                        ++myLine;
+                        ++lineIndex;
 
                         // Reaching the end of the file also ends the element's block, so the
                         // collected tables are still evaluated.
-                        if (myLine >= GrafbatDocument.Lines.Count<Line>())
+                        if (lineIndex >= GrafbatDocument.Lines.Count<Line>())
                         {
                             lineFollows = true;
                             break;
@@ -195,28 +195,28 @@ namespace SolbeDex.Algorithms.Audit
 
                         // A line that is not a command, such as a comment, has no name and so
                         // closes the element's block.
-                        string myLineName = (GrafbatDocument.Lines[myLine] as Command)?.Name;
+                        string myLineName = (GrafbatDocument.Lines[lineIndex] as Command)?.Name;
 
-                        bool xflag = false;
+                        bool wrongCommand = false;
 
                         // Each element type has its own set of continuation lines; the first line
                         // outside that set closes the element's block.
                         switch (relevantElement.ElementType)
                         {
                             case "PK":
-                                xflag = myLineName != "PA" && myLineName != "FTable" && myLineName != "FTypes" && myLineName != "FInfo" && myLineName != "FText";
+                                wrongCommand = myLineName != "PA" && myLineName != "FTable" && myLineName != "FTypes" && myLineName != "FInfo" && myLineName != "FText";
                                 break;
                             case "LI":
-                                xflag = myLineName != "POS" && myLineName != "PNR" && myLineName != "REF" && myLineName != "FTable" && myLineName != "FTypes" && myLineName != "FInfo" && myLineName != "FText";
+                                wrongCommand = myLineName != "POS" && myLineName != "PNR" && myLineName != "REF" && myLineName != "FTable" && myLineName != "FTypes" && myLineName != "FInfo" && myLineName != "FText";
                                 break;
                             case "OO":
-                                xflag = myLineName != "OOX" && myLineName != "OR" && myLineName != "OG" && myLineName != "OS" && myLineName != "OC" && myLineName != "OE" && myLineName != "OCX" && myLineName != "FTable" && myLineName != "FTypes" && myLineName != "FInfo" && myLineName != "FText";
+                                wrongCommand = myLineName != "OOX" && myLineName != "OR" && myLineName != "OG" && myLineName != "OS" && myLineName != "OC" && myLineName != "OE" && myLineName != "OCX" && myLineName != "FTable" && myLineName != "FTypes" && myLineName != "FInfo" && myLineName != "FText";
                                 break;
                             default:
                                 break;
                         }
 
-                        if (xflag)
+                        if (wrongCommand)
                         {
                             lineFollows = true;
                             break;
@@ -226,7 +226,7 @@ namespace SolbeDex.Algorithms.Audit
                         {
                             // Only the first attribute of an FInfo line is kept, trimmed, as the
                             // table name.
-                            myFinfo.Add(((Command)GrafbatDocument.Lines[myLine]).Attributes[0].Text.ToString().Trim());
+                            myFinfo.Add(((Command)GrafbatDocument.Lines[lineIndex]).Attributes[0].Text.ToString().Trim());
                         }
                     }
                 }

@@ -270,14 +270,14 @@ namespace SolbeDex.Algorithms.Statistic
             }
 
             //Koordinatenwerte in Rechen-Doubles getrennt
-            double StartValueDouble = Convert.ToDouble(xCoordinateOfStartPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
+            double StartValueRechts = Convert.ToDouble(xCoordinateOfStartPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
             double StartValueHoch = Convert.ToDouble(yCoordinateOfStartPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
-            double EndValueDouble = Convert.ToDouble(xCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
-            double UEndValueHoch = Convert.ToDouble(yCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
+            double EndValueRechts = Convert.ToDouble(xCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
+            double EndValueHoch = Convert.ToDouble(yCoordinateOfEndPoint.ElementAtOrDefault(0).Replace(".", ","), NumberCulture);
 
             //Differenzen der Koordinaten
-            double xDifference = EndValueDouble - StartValueDouble;
-            double yDifference = UEndValueHoch - StartValueHoch;
+            double xDifference = EndValueRechts - StartValueRechts;
+            double yDifference = EndValueHoch - StartValueHoch;
 
             //Streckenlänge
             double xyLineLength = Math.Sqrt(Math.Pow(xDifference, 2) + Math.Pow(yDifference, 2));
@@ -286,10 +286,8 @@ namespace SolbeDex.Algorithms.Statistic
              * https://epsgwiki.awi.de/EPSG:11554 
              * https://epsg.io/6647 ***/
 
-            double highLevel = ellipsHeight;
-
             // Koordinaten auf mittlere Meridian-Ebene verebnen. 
-            double xyEbeneLength = ETRS89.GetLocalDistance2D(meanRadiusGaussianSphere, xyLineLength, averageEastValue, highLevel);
+            double xyEbeneLength = ETRS89.GetLocalDistance2D(meanRadiusGaussianSphere, xyLineLength, averageEastValue, ellipsHeight);
 
             // Prüfung: Handelt es sich um 2D-Koordinaten oder um 3D-Koordinaten
             if (myOIXData.Dimension == "3D")
@@ -325,7 +323,7 @@ namespace SolbeDex.Algorithms.Statistic
                 }
 
                 // 3D-Linienlänge; bezogen auf mittlere Meridian-Ebene.
-                double xyzEbeneLength = ETRS89.GetLocalDistance3D(xyEbeneLength, meanRadiusGaussianSphere, highLevel, startValueZ, endValueZ);
+                double xyzEbeneLength = ETRS89.GetLocalDistance3D(xyEbeneLength, meanRadiusGaussianSphere, ellipsHeight, startValueZ, endValueZ);
 
                 return xyzEbeneLength;
 
