@@ -66,7 +66,7 @@ namespace GalvoLio.DotNet.Licensing
                 foreach (ProductLicenseAttribute item in list)
                 {
                     // Two attributes with the same name give two descriptors with the same title.
-                    propertyDescriptors.Add(new LicenseAttributeDescriptor(item, propertyDescriptors.Count)); ;
+                    propertyDescriptors.Add(new LicenseAttributeDescriptor(item, propertyDescriptors.Count));
                 }
             }
             else if (value is ReadOnlyCollection<ProductLicenseAttribute> readOnlyCollection)

@@ -359,7 +359,7 @@ namespace SolbeDex.Algorithms.Audit
             {
                 lineAttributes.Clear();
 
-                foreach (SolbeDex.Grafbat.Attribute attribute in ((Command)line).Attributes)
+                foreach (SolbeDex.Grafbat.Attribute attribute in line.Attributes)
                 {
                     string ausgabe = attribute.Text.Trim();
 

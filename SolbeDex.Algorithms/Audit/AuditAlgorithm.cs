@@ -94,9 +94,7 @@ namespace SolbeDex.Algorithms.Audit
             {
                 category = ProtocolLevel.Warning;
             }
-            // String.Format with a single argument still parses EndErrorMessage, so a brace in the
-            // message throws FormatException.
-            Protocol?.Report(new ProtocolEntry() { Level = category, Message = String.Format(EndErrorMessage) });
+            Protocol?.Report(new ProtocolEntry() { Level = category, Message = EndErrorMessage });
         }
 
     }

@@ -63,7 +63,7 @@ namespace SolbeDex.Algorithms.Audit
                         // the message shows the last numbered element.
                         if (command.ElementNumber != null && command.ElementNumber.Internal.Length != 0)
                         {
-                            Signification = string.Format(command.Name + command.ElementNumber.Internal);
+                            Signification = command.Name + command.ElementNumber.Internal;
                         }
                         if (style != command.Attributes.ElementAtOrDefault(1)?.Text) continue;
                         switch (myOIXData.ElementType)

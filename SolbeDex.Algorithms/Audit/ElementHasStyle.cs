@@ -58,7 +58,7 @@ namespace SolbeDex.Algorithms.Audit
                     // element.
                     if (command.ElementNumber != null && command.ElementNumber.Internal.Length != 0)
                     {
-                        Signification = string.Format(command.Name + command.ElementNumber.Internal);
+                        Signification = command.Name + command.ElementNumber.Internal;
                     }
 
                     string attribute = "";

@@ -106,7 +106,7 @@ namespace SolbeDex.Algorithms.Audit
                 {
                     // Keys are "type=number", e.g. PK and 17 give "PK=17", the same form a TR
                     // line's first attribute is compared against.
-                    IDsOfCommand = string.Format(c.Name + "=" + c.ElementNumber.Internal);
+                    IDsOfCommand = c.Name + "=" + c.ElementNumber.Internal;
                 }
                 string elementStyle = "";
                 switch (myOIXData.ElementType)

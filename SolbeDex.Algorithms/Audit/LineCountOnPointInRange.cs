@@ -193,7 +193,7 @@ namespace SolbeDex.Algorithms.Audit
                 if (row.ElementNumber != null)
                 {
                     if (row.ElementNumber.Internal.Length > 0)
-                        elementNr = string.Format(row.ElementNumber.Internal);
+                        elementNr = row.ElementNumber.Internal;
                 }
 
                 //Kopfzeilenstil ermitteln        
@@ -235,7 +235,7 @@ namespace SolbeDex.Algorithms.Audit
                     // Line keys have no separator, for example "LI" + "5" gives "LI5". They are
                     // compared only with keys built the same way in LICountOnPK.
                     if (row.ElementNumber.Internal.Length > 0)
-                        elementNr = string.Format(row.Name + row.ElementNumber.Internal);
+                        elementNr = row.Name + row.ElementNumber.Internal;
                 }
 
                 //Kopfzeilenstil ermitteln        
@@ -284,7 +284,7 @@ namespace SolbeDex.Algorithms.Audit
                     // This builds the same "LI<number>" key as ReadOUTLIs, so the ignore list and
                     // the count list can be compared directly.
                     if (row.ElementNumber.Internal.Length > 0)
-                        elementNr = string.Format(row.Name + row.ElementNumber.Internal);
+                        elementNr = row.Name + row.ElementNumber.Internal;
                 }
 
                 //Kopfzeilenstil ermitteln        
@@ -331,7 +331,7 @@ namespace SolbeDex.Algorithms.Audit
             foreach (var point in pointsToCheck)
             {
                 //Punktenummer zur Bildung der Meldung vorbereiten 
-                Signification = string.Format("PK" + point);
+                Signification = "PK" + point;
 
 
                 // Wenn kein Wert bei MinLineCount und MaxlineCount angegeben sind.
@@ -344,7 +344,7 @@ namespace SolbeDex.Algorithms.Audit
                     if (row.ElementNumber != null)
                     {
                         if (row.ElementNumber.Internal.Length > 0)
-                            elementNr = string.Format(row.Name + row.ElementNumber.Internal);
+                            elementNr = row.Name + row.ElementNumber.Internal;
 
                     }
 

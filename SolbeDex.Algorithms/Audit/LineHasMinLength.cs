@@ -79,7 +79,7 @@ namespace SolbeDex.Algorithms.Audit
                 // An LI without its own element number reuses the number of the previous LI, so
                 // numbering carries forward through the document.
                 if (itemLI.ElementNumber != null && itemLI.ElementNumber.Internal.Length != 0)
-                    myLIElementNumber = string.Format(itemLI.Name + itemLI.ElementNumber.Internal);
+                    myLIElementNumber = itemLI.Name + itemLI.ElementNumber.Internal;
 
                 myLIElement = "";
                 foreach (var lineStyle in myOIXData.LineStylesList)

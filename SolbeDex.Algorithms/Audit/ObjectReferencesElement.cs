@@ -180,7 +180,7 @@ namespace SolbeDex.Algorithms.Audit
                     // The key has the form "<command>=<number>", for example "PK=12", which is the
                     // form compared with the OR entries.
                     if (row.ElementNumber.Internal.Length > 0)
-                        elementNr = string.Format(row.Name + @"=" + row.ElementNumber.Internal);
+                        elementNr = row.Name + "=" + row.ElementNumber.Internal;
                 }
 
                 //B) Verwendung des Elements ermitteln
@@ -318,7 +318,7 @@ namespace SolbeDex.Algorithms.Audit
                         if (row.ElementNumber != null)
                         {
                             if (row.ElementNumber.Internal.Length > 0)
-                                elementNr = string.Format(row.Name + @"=" + row.ElementNumber.Internal);
+                                elementNr = row.Name + "=" + row.ElementNumber.Internal;
 
                         }
 

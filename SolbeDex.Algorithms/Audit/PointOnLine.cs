@@ -53,7 +53,7 @@ namespace SolbeDex.Algorithms.Audit
                     // messages.
                     if (myLi.ElementNumber != null && myLi.ElementNumber.Internal.Length != 0)
                     {
-                        Signification = string.Format(myLi.Name + myLi.ElementNumber.Internal);
+                        Signification = myLi.Name + myLi.ElementNumber.Internal;
                     }
 
                     // Attributes 0 and 1 are expected as "key=number" point references, which

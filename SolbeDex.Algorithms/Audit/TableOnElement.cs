@@ -226,7 +226,7 @@ namespace SolbeDex.Algorithms.Audit
                         {
                             // Only the first attribute of an FInfo line is kept, trimmed, as the
                             // table name.
-                            myFinfo.Add(((Command)GrafbatDocument.Lines[lineIndex]).Attributes[0].Text.ToString().Trim());
+                            myFinfo.Add(((Command)GrafbatDocument.Lines[lineIndex]).Attributes[0].Text.Trim());
                         }
                     }
                 }

@@ -124,7 +124,7 @@ namespace SolbeDex.Algorithms.Audit
                     // empty sign if none came before.
                     if (myCommand.ElementNumber.Internal.Length > 0)
                     {
-                        mySign = string.Format($"TE=" + myCommand.ElementNumber.Internal);
+                        mySign = "TE=" + myCommand.ElementNumber.Internal;
                     }
                 }
 

@@ -113,7 +113,7 @@ namespace SolbeDex.Algorithms.Statistic
                 // last element with a number.
                 if (elementContent.ElementNumber != null && elementContent.ElementNumber.Internal.Length != 0)
                 {
-                    Signification = string.Format(elementContent.Name + elementContent.ElementNumber.Internal);
+                    Signification = elementContent.Name + elementContent.ElementNumber.Internal;
                 }
                 switch (elementTypeValue)
                 {
