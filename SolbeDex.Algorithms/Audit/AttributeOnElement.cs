@@ -282,9 +282,7 @@ namespace SolbeDex.Algorithms.Audit
                         {
                             foreach (SolbeDex.Grafbat.Attribute attribute in ((Command)GrafbatDocument.Lines[index]).Attributes)
                             {
-                                string ausgabe = attribute.Text.Trim();
-
-                                lineAttributes.Add(ausgabe);
+                                lineAttributes.Add(attribute.Text.Trim());
                             }
 
                             // The attribute only counts once the table name has been seen earlier
@@ -361,9 +359,7 @@ namespace SolbeDex.Algorithms.Audit
 
                 foreach (SolbeDex.Grafbat.Attribute attribute in line.Attributes)
                 {
-                    string ausgabe = attribute.Text.Trim();
-
-                    lineAttributes.Add(ausgabe);
+                    lineAttributes.Add(attribute.Text.Trim());
                 }
 
                 bool skipFTable = true;

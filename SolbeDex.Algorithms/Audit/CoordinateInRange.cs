@@ -84,7 +84,6 @@ namespace SolbeDex.Algorithms.Audit
                                     if (Result) break;
                                     // Value for Z-Coordinate in OIX2-Command can be null, Min or Max.
                                     Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(4)?.Text, myOIXData.Coordinates[4], myOIXData.Coordinates[5]);
-                                    if (Result) break;
 
                                     break;
                                 }
@@ -107,7 +106,6 @@ namespace SolbeDex.Algorithms.Audit
                                     if (Result) break;
                                     // Value for Y Coordinate in OIX2-Command can be MIN or Max.
                                     Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(3)?.Text, myOIXData.Coordinates[2], myOIXData.Coordinates[3]);
-                                    if (Result) break;
 
                                     break;
                                 }
@@ -130,7 +128,6 @@ namespace SolbeDex.Algorithms.Audit
                                         {
                                             // Value for Y Coordinate in OIX2-Command can be MIN or Max.
                                             Result = ValueOutOfRange(command.Attributes.ElementAtOrDefault(3)?.Text, myOIXData.Coordinates[2], myOIXData.Coordinates[3]);
-                                            if (Result) break;
                                         }
                                     }
                                     break;
